@@ -13,7 +13,6 @@ using System.Xml;
 using System.Windows;
 using OrderCheck.Methods;
 using OrderCheck.Methods.mainPageMethods;
-using OrderCheck.Windows.MessageBox;
 
 namespace OrderCheck
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using static OrderCheck.MainWindow;
 using OrderCheck.Methods.mainPageMethods;
 using System.Windows;
-using CLEAR;
 using OrderCheck.Methods;
 
 namespace OrderCheck

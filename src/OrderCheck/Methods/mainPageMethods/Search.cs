@@ -1,4 +1,3 @@
-using OrderCheck.Methods.LoginMethods;
 using System;
 using System.Collections.ObjectModel;
 using System.Data.SQLite;

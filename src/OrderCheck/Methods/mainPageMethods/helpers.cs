@@ -1,4 +1,3 @@
-using OrderCheck.Methods.Kitchen;
 using System;
 using System.Data.SQLite;
 using System.Data.SqlServerCe;

@@ -1,4 +1,3 @@
-using OrderCheck.Methods.Kitchen;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;

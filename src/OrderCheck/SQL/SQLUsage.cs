@@ -1,0 +1,329 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Data.Common;
+using System.Data.SQLite;
+using System.Data.SqlServerCe;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Xml;
+using OrderCheck.Methods.mainPageMethods;
+using OrderCheck.SQL;
+
+namespace OrderCheck
+{
+    /// <summary>
+    /// The opened database: a SqlCeConnection for an .sdf file, an SQLiteConnection for a .db file,
+    /// or null when the open failed.
+    /// </summary>
+    public class SQLConnectionClass
+    {
+        public IDbConnection dbConnection { get; set; }
+        public bool sqlCe { get; set; }
+    }
+
+    /// <summary>
+    /// Data access over the opened database. A SQL CE connection goes to the matching method of
+    /// SQL/SQLCe.cs; an SQLite connection gets the same work here.
+    /// </summary>
+    public class SQLUsage
+    {
+        public class infoSize
+        {
+            public int count { get; set; }
+        }
+
+        public static ObservableCollection<OrdersDB> GetDatabase(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetDatabase(sqlCe, sql);
+            return ReadEntities(sql, connection.dbConnection, "Resto.CashServer.Data.");
+        }
+
+        /// <summary>As GetDatabase, with the type as it is stored.</summary>
+        public static ObservableCollection<OrdersDB> GetDatabaseRAW(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetDatabaseRAW(sqlCe, sql);
+            return ReadEntities(sql, connection.dbConnection, null);
+        }
+
+        /// <summary>The last field of the last row, or null when there is none or on error.</summary>
+        public static string GetDataTable(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetDataTable(sql, sqlCe);
+            try
+            {
+                return LastField(connection.dbConnection, sql);
+            }
+            catch (Exception e)
+            {
+                logs.Write(e.Message, e.StackTrace);
+                return null;
+            }
+        }
+
+        /// <summary>One string per row, its fields joined by ";"; null on error.</summary>
+        public static List<string> GetDataTables(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetDataTables(sql, sqlCe);
+            try
+            {
+                var collect = new List<string>();
+                using (var reader = Command(connection.dbConnection, sql).ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        if (reader.FieldCount > 0)
+                        {
+                            collect.Add(string.Join(";", Enumerable.Range(0, reader.FieldCount).Select(i => reader[i])));
+                        }
+                    }
+                }
+                return collect;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>The first field of the first row, or null when there is no row.</summary>
+        public static string getText(string sql, SQLConnectionClass connection)
+        {
+            using (var reader = Command(connection.dbConnection, sql).ExecuteReader())
+            {
+                return reader.Read() ? Text(reader[0]) : null;
+            }
+        }
+
+        /// <summary>ExecuteScalar as text.</summary>
+        public static string RunAndReturn(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.RunAndReturn(sqlCe, sql);
+            return Command(connection.dbConnection, sql).ExecuteScalar()?.ToString();
+        }
+
+        /// <summary>The number of rows the statement changed, as text.</summary>
+        public static string RunRawAndReturn(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.RunRAWAndReturn(sqlCe, sql);
+            return Command(connection.dbConnection, sql).ExecuteNonQuery().ToString();
+        }
+
+        /// <summary>The number of rows the statement changed, or "ERROR: " and the message.</summary>
+        public static string RunUpdate(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.RunUpdate(sqlCe, sql);
+            try
+            {
+                return Command(connection.dbConnection, sql).ExecuteNonQuery().ToString();
+            }
+            catch (SQLiteException e)
+            {
+                Console.WriteLine(e.Message);
+                return "ERROR: " + e.Message;
+            }
+        }
+
+        /// <summary>The rows of the query, or null on error.</summary>
+        public static async Task<DataTable> PullData(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return await SQLCe.PullData(sql, sqlCe);
+            try
+            {
+                var dt = new DataTable { CaseSensitive = false };
+                dt.Load(await ((DbCommand)Command(connection.dbConnection, sql)).ExecuteReaderAsync());
+                return dt;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        public static ObservableCollection<productDB> GetDatabaseProducts(string sql, progressChange progressList, bool loadItemCode, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetDatabaseProducts(sqlCe, sql, progressList, loadItemCode);
+            try
+            {
+                IProgress<int> progress = progressList.progress;
+                IProgress<string> progressName = progressList.name;
+                var collect = new ObservableCollection<productDB>();
+                int count = int.Parse(RunAndReturn("select count(*) from Products;", connection));
+                ((IProgress<int>)progressList.max).Report(count);
+                var columns = typeof(productDB).GetProperties().Where(p => p.Name != nameof(productDB.itemCode)).ToList();
+                using (var reader = Command(connection.dbConnection, sql).ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var product = new productDB();
+                        columns.ForEach(p => p.SetValue(product, Text(reader[p.Name])));
+                        product.itemCode = ProductInfo.getItemCode(product.Id, loadItemCode);
+                        collect.Add(product);
+                        if (collect.Count % 100 == 0)
+                        {
+                            progressName.Report(collect.Count + " of " + count);
+                            progress.Report(collect.Count);
+                        }
+                    }
+                }
+                logs.Write(collect.Count == 0 ? "No data found." : "Found " + collect.Count + " products", "");
+                return collect;
+            }
+            catch (SQLiteException ex)
+            {
+                logs.Write(ex.Message, ex.StackTrace);
+                return null;
+            }
+        }
+
+        /// <summary>The bytes of the Image column of the last row, or null when there is no row.</summary>
+        public static byte[] GetByteTable(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetByteTable(sql, sqlCe);
+            byte[] image = null;
+            using (var reader = Command(connection.dbConnection, sql).ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    image = (byte[])reader["Image"];
+                }
+            }
+            return image;
+        }
+
+        /// <summary>
+        /// The price lists the query finds, each with the product's price, menu flag, category prices,
+        /// categories with non-base menu inclusion and time intervals.
+        /// </summary>
+        public static ObservableCollection<PriceListDB> GetPriceLists(string sql, string productId, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetPriceLists(sqlCe, sql, productId);
+            try
+            {
+                var conn = connection.dbConnection;
+                var collect = new ObservableCollection<PriceListDB>();
+                var rows = new List<(PriceListDB row, string intervalsXml)>();
+                using (var reader = Command(conn, sql).ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        rows.Add((new PriceListDB { Id = Text(reader["Id"]), Name = Text(reader["Name"]), DateFrom = Text(reader["DateFrom"]), DateTo = Text(reader["DateTo"]) }, Text(reader["IntervalsString"])));
+                    }
+                }
+                foreach (var (row, intervalsXml) in rows)
+                {
+                    string item(string column) => LastField(conn, "SELECT " + column + " FROM MenuChangeDocumentItems where DocumentId like @p0 and Product like @p1;", row.Id, productId);
+                    row.IsIncludedInMenu = item("IsIncludedInMenu");
+                    row.Price = item("Price");
+                    row.PricesByCategoriesString = new List<PricesByCategoriesStringDB>();
+                    row.CategoriesWithNonBaseMenuInclusionString = new CategoriesWithNonBaseMenuInclusionStringDB();
+                    row.IntervalsString = new PriceListsIntervalsDB();
+                    try
+                    {
+                        var prices = StoredXml(item("PricesByCategoriesString"));
+                        var keys = prices.SelectNodes("/r/k").Cast<XmlNode>().Select(k => k.InnerText).ToList();
+                        var values = prices.SelectNodes("/r/v").Cast<XmlNode>().Select(v => v.InnerText).ToList();
+                        var names = keys.SelectMany(k => helpers.xmlFormat(LastField(conn, "SELECT xml FROM Entities WHERE id like @p0;", k)).SelectNodes("/r/name/val").Cast<XmlNode>()
+                            .Select(n => new { k, name = n.InnerText })).ToList();
+                        foreach (var price in keys.Zip(values, (k, v) => new { k, v }))
+                        {
+                            row.PricesByCategoriesString.Add(new PricesByCategoriesStringDB { id = price.k, price = price.v, name = names.First(n => n.k == price.k).name });
+                        }
+                    }
+                    catch (Exception e) { Console.WriteLine(e.Message + "\r" + e.StackTrace); }
+                    try
+                    {
+                        row.CategoriesWithNonBaseMenuInclusionString.id = StoredXml(item("CategoriesWithNonBaseMenuInclusionString")).SelectNodes("/r/i").Cast<XmlNode>().Select(i => i.InnerText).ToList();
+                    }
+                    catch (Exception e) { Console.WriteLine(e.Message + "\r" + e.StackTrace); }
+                    try
+                    {
+                        var intervals = StoredXml(intervalsXml);
+                        foreach (XmlNode k in intervals.SelectNodes("/r/k"))
+                        {
+                            row.IntervalsString.from = k["from"]?.InnerText;
+                            row.IntervalsString.to = k["to"]?.InnerText;
+                        }
+                        row.IntervalsString.days = intervals.SelectNodes("/r/v/i").Cast<XmlNode>().Select(i => i.InnerText).ToList();
+                    }
+                    catch (Exception e) { Console.WriteLine(e.Message + "\r" + e.StackTrace); }
+                    collect.Add(row);
+                }
+                logs.Write(collect.Count == 0 ? "No data found." : collect.Count + " prices found.", "");
+                return collect;
+            }
+            catch (SQLiteException ex)
+            {
+                logs.Write(ex.Message, ex.StackTrace);
+                return null;
+            }
+        }
+
+        /// <summary>A column that holds <r><xml>…</xml></r> keeps a second document as the text of xml.</summary>
+        private static XmlDocument StoredXml(string column)
+        {
+            string inner = null;
+            foreach (XmlNode node in helpers.xmlFormat(column).SelectNodes("/r"))
+            {
+                inner = node["xml"]?.InnerText;
+            }
+            return helpers.xmlFormat(inner);
+        }
+
+        private static ObservableCollection<OrdersDB> ReadEntities(string sql, IDbConnection conn, string typePrefix)
+        {
+            try
+            {
+                var collect = new ObservableCollection<OrdersDB>();
+                using (var reader = Command(conn, sql).ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        string type = Text(reader["type"]);
+                        collect.Add(new OrdersDB { id = Text(reader["id"]), type = typePrefix == null ? type : type.Replace(typePrefix, ""), xml = Text(reader["xml"]) });
+                    }
+                }
+                Console.WriteLine("SQL: " + sql);
+                logs.Write(collect.Count == 0 ? "No data found." : collect.Count + " items found.", "");
+                return collect;
+            }
+            catch (SQLiteException ex)
+            {
+                logs.Write(ex.Message, ex.StackTrace);
+                return null;
+            }
+        }
+
+        /// <summary>The last field of the last row, with the values bound to @p0, @p1, …</summary>
+        private static string LastField(IDbConnection conn, string sql, params object[] values)
+        {
+            string result = null;
+            using (var reader = Command(conn, sql, values).ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    if (reader.FieldCount > 0) result = Text(reader[reader.FieldCount - 1]);
+                }
+            }
+            return result;
+        }
+
+        private static IDbCommand Command(IDbConnection conn, string sql, params object[] values)
+        {
+            if (conn.State != ConnectionState.Open) conn.Open();
+            var command = conn.CreateCommand();
+            command.CommandText = sql;
+            for (int i = 0; i < values.Length; i++)
+            {
+                var parameter = command.CreateParameter();
+                parameter.ParameterName = "@p" + i;
+                parameter.Value = values[i] ?? string.Empty;
+                command.Parameters.Add(parameter);
+            }
+            return command;
+        }
+
+        private static string Text(object value) => value == DBNull.Value ? string.Empty : value.ToString();
+    }
+}
