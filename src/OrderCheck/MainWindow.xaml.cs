@@ -193,5 +193,15 @@ namespace OrderCheck
             closePageItem.Visibility = Visibility.Collapsed;
             mainPage.Visibility = Visibility.Visible;
         }
+
+        private void ProductsWith_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new ProductsInfo(true));
+        }
+
+        private void ProductsWithout_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new ProductsInfo(false));
+        }
     }
 }

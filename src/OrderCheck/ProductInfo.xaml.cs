@@ -236,9 +236,8 @@ namespace OrderCheck
             {
                 foreach (PriceListDB file in itemPriceList)
                 {
-                    // Plain assignment, not +=, so each price list entry replaces the text written
-                    // for the one before it.
-                    PriceListsBox.Text = $"Name: {file.Name} | Included In Menu: {file.IsIncludedInMenu} | Price: {file.Price}\rFrom: {file.DateFrom} | To: {file.DateTo} | Id: {file.Id}";
+                    // Each price list entry is appended after the one before it.
+                    PriceListsBox.Text += $"Name: {file.Name} | Included In Menu: {file.IsIncludedInMenu} | Price: {file.Price}\rFrom: {file.DateFrom} | To: {file.DateTo} | Id: {file.Id}";
                     if(file.IntervalsString.from != null)
                     {
                         PriceListsBox.Text += $"\rIntervals > \rTime from: {file.IntervalsString.from} | Time to: {file.IntervalsString.to} | On days: ";

@@ -18,14 +18,14 @@ namespace OrderCheck
     public partial class ProductsInfo : System.Windows.Controls.Page
     {
         /// <summary>
-        /// The constructor and getAllProducts read the loadItemCode parameter instead of this
-        /// field.
+        /// Whether the item codes are loaded, as the constructor is asked.
         /// </summary>
         private bool loadIC;
 
         public ProductsInfo(bool loadItemCode)
         {
             InitializeComponent();
+            loadIC = loadItemCode;
             if (!loadItemCode)
             {
                 itemCodeGrid.Visibility = Visibility.Collapsed;

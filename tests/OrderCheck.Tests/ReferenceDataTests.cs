@@ -1,0 +1,50 @@
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using Xunit;
+
+// The tests share VM._dataContext and config.appDataFolder, which each TestDb sets afresh.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace OrderCheck.Tests
+{
+    /// <summary>The data behind the product, user and image screens, on both engines.</summary>
+    public class ReferenceDataTests
+    {
+        /// <summary>A column that keeps its document as the text of &lt;r&gt;&lt;xml&gt;.</summary>
+        private static string Stored(string xml) => new XElement("r", new XElement("xml", xml)).ToString();
+
+        [Theory]
+        [InlineData(".db")]
+        [InlineData(".sdf")]
+        public void PriceListsCarryThePriceCategoriesAndIntervals(string extension)
+        {
+            using (var db = new TestDb(extension))
+            {
+                db.Run("CREATE TABLE MenuChangeDocuments (Id TEXT, Name TEXT, DateFrom TEXT, DateTo TEXT, IntervalsString TEXT)");
+                db.Run("CREATE TABLE MenuChangeDocumentItems (DocumentId TEXT, Product TEXT, Price TEXT, IsIncludedInMenu TEXT, PricesByCategoriesString TEXT, CategoriesWithNonBaseMenuInclusionString TEXT)");
+                db.Run("INSERT INTO MenuChangeDocuments VALUES ('m1', 'Lunch', '2024-01-01', '2024-12-31', @p0)", Stored("<r><k><from>10:00</from><to>12:00</to></k><v><i>Monday</i><i>Friday</i></v></r>"));
+                db.Run("INSERT INTO MenuChangeDocuments VALUES ('m2', 'Other', '', '', '')");
+                db.Run("INSERT INTO MenuChangeDocumentItems VALUES ('m1', 'd1', '99', 'true', @p0, @p1)",
+                    Stored("<r><k>c1</k><v>80</v><k>c2</k><v>70</v></r>"), Stored("<r><i>c3</i></r>"));
+                db.Run("INSERT INTO MenuChangeDocumentItems VALUES ('m2', 'd2', '5', 'false', '', '')");
+                db.Run("INSERT INTO Entities VALUES ('c1', 'PriceCategory', '<r><name><val>VIP</val></name></r>')");
+                db.Run("INSERT INTO Entities VALUES ('c2', 'PriceCategory', '<r><name><val>Staff</val></name></r>')");
+                var connection = db.Open();
+
+                var list = SQLUsage.GetPriceLists("SELECT * FROM MenuChangeDocuments WHERE id IN (SELECT DocumentId FROM MenuChangeDocumentItems where Product like 'd1');", "d1", connection).Single();
+
+                Assert.Equal(new[] { "m1", "Lunch", "99", "true" }, new[] { list.Id, list.Name, list.Price, list.IsIncludedInMenu });
+                Assert.Equal(new[] { "c1 80 VIP", "c2 70 Staff" }, list.PricesByCategoriesString.Select(p => p.id + " " + p.price + " " + p.name));
+                Assert.Equal(new[] { "c3" }, list.CategoriesWithNonBaseMenuInclusionString.id);
+                Assert.Equal(new[] { "10:00", "12:00", "Monday", "Friday" }, new[] { list.IntervalsString.from, list.IntervalsString.to }.Concat(list.IntervalsString.days));
+
+                var plain = SQLUsage.GetPriceLists("SELECT * FROM MenuChangeDocuments WHERE id = 'm2'", "d2", connection).Single();
+                Assert.Equal("5", plain.Price);
+                Assert.Empty(plain.PricesByCategoriesString);
+                Assert.Null(plain.IntervalsString.from);
+                Assert.Null(SQLUsage.GetPriceLists("SELECT * FROM Nowhere", "d1", connection));
+            }
+        }
+    }
+}
