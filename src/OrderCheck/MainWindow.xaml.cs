@@ -203,5 +203,10 @@ namespace OrderCheck
         {
             ShowPage(new ProductsInfo(false));
         }
+
+        private void Users_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new usersInfo());
+        }
     }
 }

@@ -46,5 +46,27 @@ namespace OrderCheck.Tests
                 Assert.Null(SQLUsage.GetPriceLists("SELECT * FROM Nowhere", "d1", connection));
             }
         }
+
+        [Theory]
+        [InlineData(".db")]
+        [InlineData(".sdf")]
+        public void UsersShowTheirRoleNameOrItsResource(string extension)
+        {
+            using (var db = new TestDb(extension))
+            {
+                db.Run("DROP TABLE Users; CREATE TABLE Users (Id TEXT, NameValue TEXT, Pin TEXT, MainRoleId TEXT, CardSlip TEXT, AssignedToCurrentDepartment INTEGER, IsSystem INTEGER, Type INTEGER, Deleted INTEGER)");
+                db.Run("CREATE TABLE Roles (Id TEXT, NameValue TEXT, NameResourceId TEXT)");
+                db.Run("INSERT INTO Users VALUES ('u1', 'Anna', '1111', 'r1', 'slip', 1, 0, 1, 0), ('u2', 'Boris', NULL, 'r2', NULL, 1, 0, 1, 0), ('u3', 'System', '', 'r1', '', 1, 1, 1, 0)");
+                db.Run("INSERT INTO Roles VALUES ('r1', 'Manager', 'ROLE_MANAGER'), ('r2', '', 'ROLE_CASHIER')");
+                const string sql = "SELECT * FROM Users WHERE AssignedToCurrentDepartment = 1 and IsSystem = 0 and Type = 1 and deleted = 0;";
+
+                var users = SQLUsage.GetUsers(sql, db.Open());
+
+                Assert.Equal(new[] { "u1 Anna 1111 slip Manager", "u2 Boris   ROLE_CASHIER" }, users.Select(u => $"{u.Id} {u.NameValue} {u.Pin} {u.CardSlip} {u.MainRoleName}"));
+                db.Run("DROP TABLE Roles");
+                Assert.Null(SQLUsage.GetUsers(sql, db.Open()).First().MainRoleName);
+                Assert.Null(SQLUsage.GetUsers("SELECT * FROM Nowhere", db.Open()));
+            }
+        }
     }
 }

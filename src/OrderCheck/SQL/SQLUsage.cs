@@ -260,6 +260,38 @@ namespace OrderCheck
             }
         }
 
+        /// <summary>The users the query finds, each with its main role's name, or the role's name resource when the name is shorter than three characters.</summary>
+        public static ObservableCollection<UserDB> GetUsers(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetUsers(sqlCe, sql);
+            try
+            {
+                var collect = new ObservableCollection<UserDB>();
+                using (var reader = Command(connection.dbConnection, sql).ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var user = new UserDB { Id = Text(reader["Id"]), NameValue = Text(reader["NameValue"]), Pin = Text(reader["Pin"]), MainRoleId = Text(reader["MainRoleId"]), CardSlip = Text(reader["CardSlip"]) };
+                        try
+                        {
+                            string role(string column) => LastField(connection.dbConnection, "SELECT " + column + " FROM Roles where id like @p0;", user.MainRoleId);
+                            string name = role("NameValue");
+                            user.MainRoleName = name.Length > 2 ? name : role("NameResourceId");
+                        }
+                        catch (Exception e) { Console.WriteLine(e.Message + "\r" + e.StackTrace); }
+                        collect.Add(user);
+                    }
+                }
+                logs.Write(collect.Count == 0 ? "No data found." : collect.Count + " users found.", "");
+                return collect;
+            }
+            catch (SQLiteException ex)
+            {
+                logs.Write(ex.Message, ex.StackTrace);
+                return null;
+            }
+        }
+
         /// <summary>A column that holds <r><xml>…</xml></r> keeps a second document as the text of xml.</summary>
         private static XmlDocument StoredXml(string column)
         {
