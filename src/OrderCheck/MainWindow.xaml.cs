@@ -208,5 +208,10 @@ namespace OrderCheck
         {
             ShowPage(new usersInfo());
         }
+
+        private void PaymentTypes_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new paymentTypesFrame());
+        }
     }
 }
