@@ -213,5 +213,10 @@ namespace OrderCheck
         {
             ShowPage(new paymentTypesFrame());
         }
+
+        private void Images_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Images.ImagesPage());
+        }
     }
 }

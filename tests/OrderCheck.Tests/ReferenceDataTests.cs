@@ -68,5 +68,21 @@ namespace OrderCheck.Tests
                 Assert.Null(SQLUsage.GetUsers("SELECT * FROM Nowhere", db.Open()));
             }
         }
+
+        [Theory]
+        [InlineData(".db")]
+        [InlineData(".sdf")]
+        public void AnImageIsReadAsItsBytes(string extension)
+        {
+            using (var db = new TestDb(extension))
+            {
+                db.Run("CREATE TABLE Images (Id TEXT, Image BLOB)");
+                db.Run("INSERT INTO Images VALUES ('i1', @p0)", new byte[] { 1, 2, 3 });
+                var connection = db.Open();
+
+                Assert.Equal(new byte[] { 1, 2, 3 }, SQLUsage.GetByteTable("SELECT Image FROM Images where id like 'i1';", connection));
+                Assert.Null(SQLUsage.GetByteTable("SELECT Image FROM Images where id like 'none';", connection));
+            }
+        }
     }
 }
