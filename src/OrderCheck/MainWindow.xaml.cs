@@ -193,5 +193,30 @@ namespace OrderCheck
             closePageItem.Visibility = Visibility.Collapsed;
             mainPage.Visibility = Visibility.Visible;
         }
+
+        private void ProductsWith_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new ProductsInfo(true));
+        }
+
+        private void ProductsWithout_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new ProductsInfo(false));
+        }
+
+        private void Users_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new usersInfo());
+        }
+
+        private void PaymentTypes_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new paymentTypesFrame());
+        }
+
+        private void Images_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Images.ImagesPage());
+        }
     }
 }
