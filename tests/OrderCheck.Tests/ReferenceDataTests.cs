@@ -3,9 +3,6 @@ using System.Linq;
 using System.Xml.Linq;
 using Xunit;
 
-// The tests share VM._dataContext and config.appDataFolder, which each TestDb sets afresh.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace OrderCheck.Tests
 {
     /// <summary>The data behind the product, user and image screens, on both engines.</summary>

@@ -3,6 +3,10 @@ using System.Data.SQLite;
 using System.IO;
 using OrderCheck;
 using OrderCheck.Methods;
+using Xunit;
+
+// The tests share VM._dataContext and config.appDataFolder, which each TestDb sets afresh.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace OrderCheck.Tests
 {
