@@ -193,5 +193,11 @@ namespace OrderCheck
             closePageItem.Visibility = Visibility.Collapsed;
             mainPage.Visibility = Visibility.Visible;
         }
+
+        /// <summary>The mark button of a dish holds the dish; its marking code is shown as a DataMatrix.</summary>
+        private void MarkCode_Click(object sender, RoutedEventArgs e)
+        {
+            new Windows.qrCodeShow(((Dish)((Button)e.OriginalSource).Content).markCodeRAW).Show();
+        }
     }
 }
