@@ -199,5 +199,10 @@ namespace OrderCheck
         {
             new Windows.qrCodeShow(((Dish)((Button)e.OriginalSource).Content).markCodeRAW).Show();
         }
+
+        private void AlcoTools_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Alcohol.AlcoholPage());
+        }
     }
 }

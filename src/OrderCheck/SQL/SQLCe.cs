@@ -432,6 +432,7 @@ namespace OrderCheck.SQL
                             }
 
                             collect.Add(new OpenForBottling { Id = Id, ProductId = ProductId, Name = Name, ExciseStamp = ExciseStamp, Ean = Ean, OpeningDate = OpeningDate, Volume = Volume, CocktailsVolume = CocktailsVolume, VolumeInClosedOrder = VolumeInClosedOrder, Total = total });
+                            SQLUsage.ReadActive(collect[collect.Count - 1], rdr);
 
                             counts++;
                         }

@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using System.Xml;
 using OrderCheck.Methods.mainPageMethods;
 using OrderCheck.SQL;
+using OrderCheck.Windows.Images;
 
 namespace OrderCheck
 {
@@ -260,6 +261,48 @@ namespace OrderCheck
             }
         }
 
+        /// <summary>The opened bottles the query finds; Total is what was poured from each, in cocktails and closed orders.</summary>
+        public static ObservableCollection<OpenForBottling> GetAlcohol(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetAlcohol(sqlCe, sql);
+            return Rows(connection.dbConnection, sql, row =>
+            {
+                var bottle = new OpenForBottling
+                {
+                    Id = Text(row["Id"]), ProductId = Text(row["ProductId"]), Name = Text(row["Name"]), ExciseStamp = Text(row["ExciseStamp"]), Ean = Text(row["Ean"]),
+                    OpeningDate = Value(() => Convert.ToDateTime(row["OpeningDate"])), Volume = Value(() => Convert.ToDouble(row["Volume"])),
+                    CocktailsVolume = Value(() => Convert.ToDouble(row["CocktailsVolume"])), VolumeInClosedOrder = Value(() => Convert.ToDouble(row["VolumeInClosedOrder"]))
+                };
+                bottle.Total = bottle.CocktailsVolume + bottle.VolumeInClosedOrder;
+                ReadActive(bottle, row);
+                return bottle;
+            });
+        }
+
+        /// <summary>The products of the query, by Name and ProductId.</summary>
+        public static ObservableCollection<OpenForBottling> GetAlcoholItems(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetAlcoholItems(sqlCe, sql);
+            return Rows(connection.dbConnection, sql, row => new OpenForBottling { ProductId = Text(row["ProductId"]), Name = Text(row["Name"]) });
+        }
+
+        /// <summary>The sales of an excise stamp that the query finds, from either engine.</summary>
+        public static ObservableCollection<markSaleData> GetSaleData(string sql, SQLConnectionClass connection)
+        {
+            return Rows(connection.dbConnection, sql, row => new markSaleData
+            {
+                OrderId = Text(row["OrderId"]), ClosedVolume = Value(() => Convert.ToDouble(row["ClosedVolume"])), CocktailsVolume = Value(() => Convert.ToDouble(row["CocktailsVolume"])),
+                IsSentToServer = Value(() => Convert.ToBoolean(row["IsSentToServer"])), ChequeDate = Value(() => Convert.ToDateTime(row["ChequeDate"]))
+            });
+        }
+
+        /// <summary>Fills the bottle's active-in-front and active-in-UTM flags; a flag that can't be read sets its error flag.</summary>
+        internal static void ReadActive(OpenForBottling bottle, IDataRecord row)
+        {
+            try { bottle.IsActiveInFront = Convert.ToBoolean(row["IsActiveInFront"]); } catch { bottle.IsActiveInFrontError = true; }
+            try { bottle.IsActiveInUtm = Convert.ToBoolean(row["IsActiveInUtm"]); } catch { bottle.IsActiveInUtmError = true; }
+        }
+
         /// <summary>A column that holds <r><xml>…</xml></r> keeps a second document as the text of xml.</summary>
         private static XmlDocument StoredXml(string column)
         {
@@ -325,5 +368,30 @@ namespace OrderCheck
         }
 
         private static string Text(object value) => value == DBNull.Value ? string.Empty : value.ToString();
+
+        /// <summary>One item per row of the query, or null on a database error.</summary>
+        private static ObservableCollection<T> Rows<T>(IDbConnection conn, string sql, Func<IDataRecord, T> item)
+        {
+            try
+            {
+                var collect = new ObservableCollection<T>();
+                using (var reader = Command(conn, sql).ExecuteReader())
+                {
+                    while (reader.Read()) collect.Add(item(reader));
+                }
+                return collect;
+            }
+            catch (DbException ex)
+            {
+                logs.Write(ex.Message, ex.StackTrace);
+                return null;
+            }
+        }
+
+        /// <summary>The value read, or the type's default when it is empty or can't be converted.</summary>
+        private static T Value<T>(Func<T> read)
+        {
+            try { return read(); } catch { return default; }
+        }
     }
 }

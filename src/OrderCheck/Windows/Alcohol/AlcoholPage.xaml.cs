@@ -1,5 +1,4 @@
 using DataMatrix.net;
-using OrderCheck.Properties;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
