@@ -204,5 +204,10 @@ namespace OrderCheck
         {
             ShowPage(new Windows.Alcohol.AlcoholPage());
         }
+
+        private void ClearOpenMarks_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Alcohol.clearMarksInDatabaseWindow());
+        }
     }
 }

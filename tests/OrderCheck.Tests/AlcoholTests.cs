@@ -1,6 +1,12 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
+using OrderCheck.Methods.mainPageMethods;
 using Xunit;
+
+// TestDb sets the static config.appDataFolder and VM._dataContext, so test classes must not run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace OrderCheck.Tests
 {
@@ -59,6 +65,36 @@ namespace OrderCheck.Tests
                 Assert.True(sales[0].IsSentToServer);
                 Assert.False(sales[1].IsSentToServer);
                 Assert.Equal(new DateTime(2024, 3, 1, 13, 0, 0), sales[0].ChequeDate);
+            }
+        }
+
+        [Fact]
+        public void FrontCapacitiesSetTheVolumesOfTheStampsWhateverTheirCase()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+            try
+            {
+                using (var db = new TestDb())
+                using (var front = new TestDb(".sdf"))
+                {
+                    db.Run(Bottles);
+                    db.Run("INSERT INTO OpenForBottling VALUES ('b1', 'p1', 'Vodka', 'AAA', '', '2024-03-01 12:00:00', 0.5, 0, 0, 1, 1)");
+                    front.Run("CREATE TABLE EgaisProductsInfo (AlcCode TEXT, Capacity REAL); CREATE TABLE EgaisMarksInfo (MarkSigned TEXT, AlcCode TEXT, MarkCount INTEGER)");
+                    front.Run("INSERT INTO EgaisProductsInfo VALUES ('A1', 0.7), ('A2', NULL)");
+                    front.Run("INSERT INTO EgaisMarksInfo VALUES ('aaa', 'A1', 1), ('ZZZ', 'A1', 1)");
+                    var connection = db.Open();
+                    var frontDatabase = helpers.CheckConnectionNew(front.DbPath);
+
+                    var product = SQLUsage.GetDataTables("SELECT AlcCode, Capacity FROM EgaisProductsInfo WHERE Capacity NOT NULL;", frontDatabase, false).Single().Split(';');
+                    var marks = SQLUsage.GetDataTables("SELECT MarkSigned FROM EgaisMarksInfo WHERE AlcCode = '" + product[0] + "';", frontDatabase, false);
+                    Assert.Equal(new[] { true, false }, marks.Select(mark => SQLUsage.UpdateVolume(mark, double.Parse(product[1]), connection)));
+                    Assert.Equal(0.7, SQLUsage.GetAlcohol("SELECT * FROM OpenForBottling;", connection).Single().Volume);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
     }

@@ -296,6 +296,18 @@ namespace OrderCheck
             });
         }
 
+        /// <summary>As GetDataTables; the engine follows the connection, which CheckConnectionNew opened by the same extension as isSqlite.</summary>
+        public static List<string> GetDataTables(string sql, SQLConnectionClass connection, bool isSqlite)
+        {
+            return GetDataTables(sql, connection);
+        }
+
+        /// <summary>Sets the volume of the opened bottles with the stamp, in any case, to the capacity; false when there is none.</summary>
+        public static bool UpdateVolume(string markSigned, double capacity, SQLConnectionClass connection)
+        {
+            return Command(connection.dbConnection, "UPDATE OpenForBottling SET Volume = @p0 WHERE UPPER(ExciseStamp) = UPPER(@p1);", capacity, markSigned).ExecuteNonQuery() > 0;
+        }
+
         /// <summary>Fills the bottle's active-in-front and active-in-UTM flags; a flag that can't be read sets its error flag.</summary>
         internal static void ReadActive(OpenForBottling bottle, IDataRecord row)
         {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using mainPageMethods = OrderCheck.Methods.mainPageMethods;
 
 namespace OrderCheck.Windows.Alcohol
 {
