@@ -218,5 +218,21 @@ namespace OrderCheck
         {
             ShowPage(new Windows.Images.ImagesPage());
         }
+
+        /// <summary>The mark button of a dish holds the dish; its marking code is shown as a DataMatrix.</summary>
+        private void MarkCode_Click(object sender, RoutedEventArgs e)
+        {
+            new Windows.qrCodeShow(((Dish)((Button)e.OriginalSource).Content).markCodeRAW).Show();
+        }
+
+        private void AlcoTools_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Alcohol.AlcoholPage());
+        }
+
+        private void ClearOpenMarks_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Alcohol.clearMarksInDatabaseWindow());
+        }
     }
 }
