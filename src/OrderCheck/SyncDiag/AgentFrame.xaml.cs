@@ -35,4 +35,10 @@ namespace OrderCheck.SyncDiag
             return list_agent;
         }
     }
+
+    /// <summary>One address of the chosen agent: a row of the address grid.</summary>
+    public class agentVM
+    {
+        public string ip { get; set; }
+    }
 }

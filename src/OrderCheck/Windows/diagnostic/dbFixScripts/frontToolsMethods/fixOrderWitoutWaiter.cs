@@ -1,5 +1,4 @@
 using OrderCheck.Entity;
-using OrderCheck.Repository;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Data.SqlClient;
-using OrderCheck.Repository;
 using System.Web.UI.WebControls;
 using System.Text.RegularExpressions;
 
