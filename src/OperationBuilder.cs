@@ -90,7 +90,7 @@ public class OperationBuilder
 		}
 		catch (Exception ex)
 		{
-			return "Ошибочка: " + ex.Message+"\r"+ex.StackTrace;
+			return "ERROR: " + ex.Message+"\r"+ex.StackTrace;
 		}
 	}
 

@@ -55,9 +55,6 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                         SyncTableData(oldConn, newConn, transaction, "Reserves", "Id");
 
                         logs.Write("Синхронизация ReservesTables...", "");
-                        // Deleting by ReserveId removes every table link of that reserve before
-                        // the one read row is put back; a reserve with two links loses the first
-                        // when the second row is processed, leaving one link.
                         SyncTableData(oldConn, newConn, transaction, "ReservesTables", "ReserveId");
 
                         logs.Write("Синхронизация FrontEntities...", "");
@@ -103,6 +100,7 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                 {
                     string insertSql = null;
                     List<string> fieldNames = new List<string>();
+                    HashSet<string> deletedKeys = new HashSet<string>();
 
                     while (reader.Read())
                     {
@@ -119,6 +117,8 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                         object keyValue = reader[keyColumn];
 
                         // 1. ВСЕГДА УДАЛЯЕМ СТАРУЮ ВЕРСИЮ
+                        // once per key, so that a reserve with several tables keeps them all
+                        if (deletedKeys.Add(keyValue.ToString()))
                         using (IDbCommand deleteCmd = dest.CreateCommand())
                         {
                             string deleteSql = $"DELETE FROM [{tableName}] WHERE [{keyColumn}] = @id";

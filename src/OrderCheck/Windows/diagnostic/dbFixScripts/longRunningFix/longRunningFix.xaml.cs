@@ -63,7 +63,7 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.longRunningFix
                     // operation xml and the row key agree.
                     string guidId = Guid.NewGuid().ToString();
                     string xmlResult = OperationBuilder.CreateLongRunningOperation(xml, ChequeTask, CashRegisterResult, guidId);
-                    if (xmlResult == "ERROR")
+                    if (xmlResult.StartsWith("ERROR"))
                     {
                         longRunningResult.Text = "Не корректные данные xml!";
                     }
