@@ -102,6 +102,10 @@ namespace OrderCheck
             Title = "OrderCheck - " + _databasePath;
             Search.FindAllOrdersInDatabase(null, SQLConnectionClass);
             Search.FindAllCashRegistersInDatabase(SQLConnectionClass);
+            dbChecks.checkBanquetOrdersWithoutReserve(SQLConnectionClass);
+            dbChecks.checkOrdersInStatusClosing(SQLConnectionClass);
+            // The rows were drawn while the checks' messages were shown; redraw them in their new colours.
+            System.Windows.Data.CollectionViewSource.GetDefaultView(VM._dataContext.orderList)?.Refresh();
         }
 
         private void CloseConnection_Click(object sender, RoutedEventArgs e)
@@ -192,6 +196,50 @@ namespace OrderCheck
             toolFrame.Visibility = Visibility.Collapsed;
             closePageItem.Visibility = Visibility.Collapsed;
             mainPage.Visibility = Visibility.Visible;
+        }
+
+        private async void FindErrors_Click(object sender, RoutedEventArgs e)
+        {
+            if (msgBox(VM._dataContext.lang.fixDatabaseWarning, "WARN", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+            {
+                await System.Threading.Tasks.Task.Run(() => dbCheckErrors.findErrors());
+            }
+        }
+
+        /// <summary>The backup database first, then the current one; the backup's banquets are copied into the current one.</summary>
+        private void BanquetsTransfer_Click(object sender, RoutedEventArgs e)
+        {
+            msgBox(VM._dataContext.lang.banquetTransferManual);
+            var backup = new OpenFileDialog { Title = VM._dataContext.lang.databaseChooseFile, Filter = "SQL CE / SQLite (*.sdf;*.db)|*.sdf;*.db" };
+            var current = new OpenFileDialog { Title = VM._dataContext.lang.databaseChooseFile, Filter = backup.Filter };
+            if (backup.ShowDialog(this) != true || current.ShowDialog(this) != true)
+            {
+                return;
+            }
+            try
+            {
+                Windows.diagnostic.dbFixScripts.frontToolsMethods.fixReservesNew.start(current.FileName, backup.FileName);
+            }
+            catch (Exception ex)
+            {
+                logs.Write(ex.Message, ex.StackTrace);
+            }
+            ShowPage(new LogsW());
+        }
+
+        private void MakeLongRunning_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.diagnostic.dbFixScripts.longRunningFix.longRunningFix(OrderXml));
+        }
+
+        private void SyncFrontDiagnostic_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new SyncDiag.syncDiagnostics());
+        }
+
+        private void SyncDatabases_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.SyncTests.frontDatabaseSyncRepair());
         }
     }
 }
