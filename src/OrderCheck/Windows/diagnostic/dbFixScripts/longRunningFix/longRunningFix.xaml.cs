@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Data.SqlClient;
-using OrderCheck.Repository;
 using System.Web.UI.WebControls;
 using System.Text.RegularExpressions;
 
@@ -64,7 +63,7 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.longRunningFix
                     // operation xml and the row key agree.
                     string guidId = Guid.NewGuid().ToString();
                     string xmlResult = OperationBuilder.CreateLongRunningOperation(xml, ChequeTask, CashRegisterResult, guidId);
-                    if (xmlResult == "ERROR")
+                    if (xmlResult.StartsWith("ERROR"))
                     {
                         longRunningResult.Text = "Не корректные данные xml!";
                     }
