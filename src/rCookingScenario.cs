@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
+using OrderCheck;
 
 /// <summary>
 /// One slot per cooking stage, in the order the stages run. Any stage element missing from the XML

@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using System.Xml.Serialization;
+using Kitchen;
 
 #pragma warning disable 1591
 

@@ -11,7 +11,8 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Xml.Serialization;
 using static OrderCheck.Res.braratroNames;
-using static OrderCheck.Windows.Employees.DriverRightsManager;
+using Kitchen;
+using OrderCheck.Model;
 
 namespace OrderCheck.Windows.Devices {
     /// <summary>

@@ -1,0 +1,81 @@
+using System;
+using System.Xml.Serialization;
+
+/// <summary>
+/// Member types of the configuration model (r, rSettings and their slices) that no file held. No
+/// caller reads their content, so each keeps only its element: its children are skipped when read.
+/// </summary>
+[Serializable, XmlType(AnonymousType = true)] public class rAccount { }
+[Serializable, XmlType(AnonymousType = true)] public class rActivationProducts { }
+[Serializable, XmlType(AnonymousType = true)] public class rAddresses { }
+[Serializable, XmlType(AnonymousType = true)] public class rAdjacentSections { }
+[Serializable, XmlType(AnonymousType = true)] public class rApplicablePaymentTypes { }
+[Serializable, XmlType(AnonymousType = true)] public class rBalances { }
+[Serializable, XmlType(AnonymousType = true)] public class rBarcodePrinter { }
+[Serializable, XmlType(AnonymousType = true)] public class rBasePaymentType { }
+[Serializable, XmlType(AnonymousType = true)] public class rBillPrinter { }
+[Serializable, XmlType(AnonymousType = true)] public class rBusinessDateSettings { }
+[Serializable, XmlType(AnonymousType = true)] public class rCafeSessionSettingsPayInOnSessionOpenType { }
+[Serializable, XmlType(AnonymousType = true)] public class rCardSystemMapping { }
+[Serializable, XmlType(AnonymousType = true)] public class rCashDrawers { }
+[Serializable, XmlType(AnonymousType = true)] public class rChequeTemplatesSettings { }
+[Serializable, XmlType(AnonymousType = true)] public class rComment { }
+[Serializable, XmlType(AnonymousType = true)] public class rCommittent { }
+[Serializable, XmlType(AnonymousType = true)] public class rConception { }
+[Serializable, XmlType(AnonymousType = true)] public class rCookingPlaceMapV { }
+[Serializable, XmlType(AnonymousType = true)] public class rCookingPlaceOverrideK { }
+[Serializable, XmlType(AnonymousType = true)] public class rCookingPlaceOverrideVCookingPlace { }
+[Serializable, XmlType(AnonymousType = true)] public class rCookingPlaceOverrideVI { }
+[Serializable, XmlType(AnonymousType = true)] public class rDefaultCookingPlaceMapVCookingPlace { }
+[Serializable, XmlType(AnonymousType = true)] public class rDefaultCookingPlaceMapVI { }
+[Serializable, XmlType(AnonymousType = true)] public class rDefaultOrderType { }
+[Serializable, XmlType(AnonymousType = true)] public class rDefaultPaymentType { }
+[Serializable, XmlType(AnonymousType = true)] public class rDefaultPrinter { }
+[Serializable, XmlType(AnonymousType = true)] public class rDefaultProduct { }
+[Serializable, XmlType(AnonymousType = true)] public class rDenominations { }
+[Serializable, XmlType(AnonymousType = true)] public class rDepartmentSpecific { }
+[Serializable, XmlType(AnonymousType = true)] public class rDestinationCustomerSelectionSettingsI { }
+[Serializable, XmlType(AnonymousType = true)] public class rDestinationStoreSelectionSettings { }
+[Serializable, XmlType(AnonymousType = true)] public class rDiscountTypeToService { }
+[Serializable, XmlType(AnonymousType = true)] public class rDishPrinter { }
+[Serializable, XmlType(AnonymousType = true)] public class rDocumentTypeSettingsAccountTo { }
+[Serializable, XmlType(AnonymousType = true)] public class rDriverPrintingDevice { }
+[Serializable, XmlType(AnonymousType = true)] public class rEventSettings { }
+[Serializable, XmlType(AnonymousType = true)] public class rExludedPaymentTypes { }
+[Serializable, XmlType(AnonymousType = true)] public class rFiscalGroupOverrideByCookingPlaceTypeV { }
+[Serializable, XmlType(AnonymousType = true)] public class rFiscalGroupOverrideByOrderTypeV { }
+[Serializable, XmlType(AnonymousType = true)] public class rFullName { }
+[Serializable, XmlType(AnonymousType = true)] public class rKitchenName { }
+[Serializable, XmlType(AnonymousType = true)] public class rMainTerminal { }
+[Serializable, XmlType(AnonymousType = true)] public class rNotation { }
+[Serializable, XmlType(AnonymousType = true)] public class rOperationalDaySettings { }
+[Serializable, XmlType(AnonymousType = true)] public class rOverrideVats { }
+[Serializable, XmlType(AnonymousType = true)] public class rOverrideVatsIBaseTax { }
+[Serializable, XmlType(AnonymousType = true)] public class rOverrideVatsIOrderType { }
+[Serializable, XmlType(AnonymousType = true)] public class rOverrideVatsIOverrideTax { }
+[Serializable, XmlType(AnonymousType = true)] public class rParent { }
+[Serializable, XmlType(AnonymousType = true)] public class rPaymentTypeToRegisterIdMappings { }
+[Serializable, XmlType(AnonymousType = true)] public class rPaymentTypeToRegisterIdMappingsIPaymentType { }
+[Serializable, XmlType(AnonymousType = true)] public class rPbxAuthorizationSettings { }
+[Serializable, XmlType(AnonymousType = true)] public class rPointsOfSale { }
+[Serializable, XmlType(AnonymousType = true)] public class rPropertiesCategoryName { }
+[Serializable, XmlType(AnonymousType = true)] public class rPropertiesName { }
+[Serializable, XmlType(AnonymousType = true)] public class rReceiptPrinter { }
+[Serializable, XmlType(AnonymousType = true)] public class rReplaceDiscount { }
+[Serializable, XmlType(AnonymousType = true)] public class rReservePrinter { }
+[Serializable, XmlType(AnonymousType = true)] public class rRestaurantSections { }
+[Serializable, XmlType(AnonymousType = true)] public class rSecondDishPrinter { }
+[Serializable, XmlType(AnonymousType = true)] public class rSettingsFiscalRegisterPaymentItems { }
+[Serializable, XmlType(AnonymousType = true)] public class rSettingsFiscalRegisterTaxItems { }
+[Serializable, XmlType(AnonymousType = true)] public class rSettingsSettings { }
+[Serializable, XmlType(AnonymousType = true)] public class rSimpleModifiers { }
+[Serializable, XmlType(AnonymousType = true)] public class rSourceStoreSelectionSettingsI { }
+[Serializable, XmlType(AnonymousType = true)] public class rTables { }
+[Serializable, XmlType(AnonymousType = true)] public class rTaxCategoryToTaxItemMapping { }
+[Serializable, XmlType(AnonymousType = true)] public class rTerminalSettings { }
+[Serializable, XmlType(AnonymousType = true)] public class rTerminalSettingsBillPrintersBindingsK { }
+[Serializable, XmlType(AnonymousType = true)] public class rTerminalSettingsBillPrintersBindingsV { }
+[Serializable, XmlType(AnonymousType = true)] public class rTerminalSettingsReservePrintersBindingsK { }
+[Serializable, XmlType(AnonymousType = true)] public class rTerminalSettingsReservePrintersBindingsV { }
+[Serializable, XmlType(AnonymousType = true)] public class rTerminals { }
+[Serializable, XmlType(AnonymousType = true)] public class rWaiterDebtSettings { }
