@@ -193,5 +193,20 @@ namespace OrderCheck
             closePageItem.Visibility = Visibility.Collapsed;
             mainPage.Visibility = Visibility.Visible;
         }
+
+        private void DepartmentSettings_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new DepartmentSettings());
+        }
+
+        private void DevicesSettings_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Devices.deviceManagerGUI());
+        }
+
+        private void CreateConfig_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Devices.restoreConfig.restoreConfig());
+        }
     }
 }

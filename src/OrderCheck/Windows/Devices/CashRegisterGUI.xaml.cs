@@ -23,7 +23,7 @@ namespace OrderCheck.Windows.Devices {
             Title = name;
             xml = forPrint;
 
-            devices.devices.defaultDevice defUI = new devices.devices.defaultDevice(this.xml);
+            devices.defaultDevice defUI = new devices.defaultDevice(this.xml);
 
             Console.WriteLine(result.type);
 
@@ -36,11 +36,11 @@ namespace OrderCheck.Windows.Devices {
                     mainFrame.Content = defUI;
                     break;
                 case "Resto.CashServer.Data.Printer":
-                    devices.devices.Printer psNew = new devices.devices.Printer(result);
+                    devices.Printer psNew = new devices.Printer(result);
                     mainFrame.Content = psNew;
                     break;
                 case "Resto.CashServer.Data.CashRegister":
-                    devices.devices.fisqalPrinter fsNew = new devices.devices.fisqalPrinter(result);
+                    devices.fisqalPrinter fsNew = new devices.fisqalPrinter(result);
                     mainFrame.Content = fsNew;
                     break;
                 default:

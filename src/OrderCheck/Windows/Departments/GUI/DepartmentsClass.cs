@@ -13,16 +13,6 @@ namespace OrderCheck.Windows.Departments.GUI
         public bool needPrintDeliverySticker { get; set; }
         public bool needPrintServiceCheque { get; set; }
     }
-    public class terminalInfo
-    {
-        public string type { get; set; }
-        public string terminalName { get; set; }
-        public string terminalGuid { get; set; }
-        public string terminalXML { get; set; }
-        public string printerName { get; set; }
-        public string printerGuid { get; set; }
-        public string printerXML { get; set; }
-    }
     public class pointOfSale
     {
         public string id { get; set; }
@@ -43,24 +33,6 @@ namespace OrderCheck.Windows.Departments.GUI
         public string agentId { get; set; }
         public string number { get; set; }
         public string agentName { get; set; }
-    }
-    public class templatesInfo
-    {
-        public string Code { get; set; }
-        public string Type { get; set; }
-        public string Guid { get; set; }
-        public string rawCode { get; set; }
-    }
-    public class templatesDB
-    {
-        public string guid { get; set; }
-        /// <summary>
-        /// deleted is held as a string here, while fiscalInfo.deleted is a bool, so copying between
-        /// the two needs an explicit conversion.
-        /// </summary>
-        public string deleted { get; set; }
-        public string type { get; set; }
-        public string rawCode { get; set; }
     }
     public class roundSettings
     {

@@ -23,7 +23,7 @@ using System.Xml.Linq;
 using OrderCheck.Windows;
 using OrderCheck.Methods;
 using System.Data.SQLite;
-using static OrderCheck.Methods.scripts;
+using static OrderCheck.Windows.Departments.GUI.scripts;
 using System.Web;
 
 namespace OrderCheck.Windows.Departments.GUI

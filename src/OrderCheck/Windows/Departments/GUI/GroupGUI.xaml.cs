@@ -930,7 +930,7 @@ namespace OrderCheck.Windows.Departments.GUI
         {
             // XPath below assumes the root element is r, with point ids as i children of
             // pointsOfSale.
-            XmlDocument doc = mainPageMethods.helpers.xmlFormat(xml);
+            XmlDocument doc = helpers.xmlFormat(xml);
             XmlNodeList pointsOfSale = doc.SelectNodes("/r/pointsOfSale/i");
 
             List<fiscalInfo> FISQAL = new List<fiscalInfo>();

@@ -309,7 +309,7 @@ namespace OrderCheck.Windows.Devices.devices
         /// </summary>
         void ApplyLocalization()
         {
-            OrderCheck.language.langModel lg = (langModel)OrderCheck.language.VM._dataContext.lang;
+            OrderCheck.language.langModel lg = (langModel)OrderCheck.VM._dataContext.lang;
             Name_Printer_Label_91.Content = lg.dev_Name;
             Name_Printer_TabItem_92.Header = lg.dev_MainSettings;
             printerCommandsTab.Header = lg.dev_PrinterCommands;

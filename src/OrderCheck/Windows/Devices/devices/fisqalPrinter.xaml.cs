@@ -1,5 +1,4 @@
 using OrderCheck.language;
-using OrderCheck.Windows.controls;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -738,7 +737,7 @@ namespace OrderCheck.Windows.Devices.devices
                 // instead of being raised to the page.
                 if (!string.IsNullOrEmpty(nfPrinter.Text))
                 {
-                    var gui = new controls.CashRegisterGUI(nfPrinter.Tag.ToString(), nfPrinter.Text);
+                    var gui = new CashRegisterGUI(nfPrinter.Tag.ToString(), nfPrinter.Text);
                     gui.ShowDialog();
                 }
             }
