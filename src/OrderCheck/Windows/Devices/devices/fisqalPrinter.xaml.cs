@@ -584,7 +584,7 @@ namespace OrderCheck.Windows.Devices.devices
                         {
                             if (elem.Elements("name").FirstOrDefault().Value.ToString() == "MacAddress")
                             {
-                                try { tcpPortBox.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
+                                try { macAdressBox.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
                         }
                         catch { }
@@ -643,7 +643,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0FontNumber")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F1FontNumber")
                             {
                                 try { fontNumberf1.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -651,7 +651,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0IsDoubleWidth")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F1IsDoubleWidth")
                             {
                                 try { wf1.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -659,7 +659,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0IsDoubleHeight")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F1IsDoubleHeight")
                             {
                                 try { hf1.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -667,7 +667,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0FontNumber")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F2FontNumber")
                             {
                                 try { fontNumberf2.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -675,7 +675,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0IsDoubleWidth")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F2IsDoubleWidth")
                             {
                                 try { wf2.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -683,7 +683,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0IsDoubleHeight")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F2IsDoubleHeight")
                             {
                                 try { hf2.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
