@@ -1,9 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 using Kitchen;
 using OrderCheck.Model;
+using OrderCheck.Windows.Departments.GUI;
+using OrderCheck.Windows.Devices.restoreConfig;
 using Xunit;
 
 namespace OrderCheck.Tests
@@ -54,6 +57,40 @@ namespace OrderCheck.Tests
                 Assert.Equal("a2", Find(scales, ItemsChoiceType1.agentId));
                 Assert.Null(Find(scales, ItemsChoiceType1.agentModel));
             }
+        }
+    
+        [Fact]
+        public void TaxSettingsOfAGroupAreReadPerOrderTypeAndCookingPlace()
+        {
+            var tax = XDocument.Parse("<r><taxationSystemsSettings>" +
+                "<taxSystemsByOrderType><k>ot1</k><v>OSN</v><k>ot2</k><v>USN_INCOME</v></taxSystemsByOrderType>" +
+                "<taxSystemsByCookingPlaceType><k>cp1</k><v>PATENT</v><k>cp1</k><v>OSN</v></taxSystemsByCookingPlaceType>" +
+                "<taxSystemsByOrderTypeAndCookingPlaceType><k>cp1</k><v><k>ot1</k><v>ENVD</v><k>ot2</k><v>OSN</v></v></taxSystemsByOrderTypeAndCookingPlaceType>" +
+                "</taxationSystemsSettings></r>").Root.Elements("taxationSystemsSettings");
+
+            var byOrderType = scripts.taxSettingsOrderType(tax.Elements("taxSystemsByOrderType"));
+            Assert.Equal(new[] { "ot1:OSN", "ot2:USN_INCOME" }, byOrderType.Select(x => x.OrderType + ":" + x.taxSystem));
+            Assert.All(byOrderType, x => Assert.Null(x.CookingPlaceType));
+
+            var both = scripts.taxSettingsCookingPlaceAndOrderType(tax.Elements("taxSystemsByOrderTypeAndCookingPlaceType"));
+            Assert.Equal(new[] { "cp1/ot1:ENVD", "cp1/ot2:OSN" }, both.Select(x => x.CookingPlaceType + "/" + x.OrderType + ":" + x.taxSystem));
+
+            // A key named twice gives no rows for that map rather than an error.
+            Assert.Empty(scripts.taxSettingsCookingPlace(tax.Elements("taxSystemsByCookingPlaceType")));
+        }
+
+        [Fact]
+        public void RestoreConfigTemplatesAreFilledForATerminal()
+        {
+            var config = XDocument.Parse(string.Format(configxml.text, "term-1", "emu-2", "agent-3")).Root;
+            Assert.Equal("term-1", config.Element("terminalId").Value);
+            Assert.Equal("emu-2", config.Element("cashRegisterEmulatorId").Value);
+            Assert.Equal("agent-3", config.Element("agentId").Value);
+            Assert.Equal("true", config.Element("terminalRegistered").Value);
+
+            var full = XDocument.Parse(string.Format(configxml.textFULL, "term-1", "emu-2", "agent-3")).Root;
+            Assert.Equal("agent-3", full.Element("agentId").Value);
+            Assert.Equal("false", full.Element("terminalRegistered").Value);
         }
     }
 }
