@@ -282,5 +282,20 @@ namespace OrderCheck
         {
             ShowPage(new Windows.SyncTests.frontDatabaseSyncRepair());
         }
+
+        private void DepartmentSettings_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new DepartmentSettings());
+        }
+
+        private void DevicesSettings_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Devices.deviceManagerGUI());
+        }
+
+        private void CreateConfig_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Devices.restoreConfig.restoreConfig());
+        }
     }
 }

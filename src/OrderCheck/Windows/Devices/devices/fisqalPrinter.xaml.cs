@@ -1,5 +1,4 @@
 using OrderCheck.language;
-using OrderCheck.Windows.controls;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -585,7 +584,7 @@ namespace OrderCheck.Windows.Devices.devices
                         {
                             if (elem.Elements("name").FirstOrDefault().Value.ToString() == "MacAddress")
                             {
-                                try { tcpPortBox.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
+                                try { macAdressBox.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
                         }
                         catch { }
@@ -644,7 +643,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0FontNumber")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F1FontNumber")
                             {
                                 try { fontNumberf1.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -652,7 +651,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0IsDoubleWidth")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F1IsDoubleWidth")
                             {
                                 try { wf1.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -660,7 +659,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0IsDoubleHeight")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F1IsDoubleHeight")
                             {
                                 try { hf1.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -668,7 +667,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0FontNumber")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F2FontNumber")
                             {
                                 try { fontNumberf2.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -676,7 +675,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0IsDoubleWidth")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F2IsDoubleWidth")
                             {
                                 try { wf2.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -684,7 +683,7 @@ namespace OrderCheck.Windows.Devices.devices
                         catch { }
                         try
                         {
-                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F0IsDoubleHeight")
+                            if (elem.Elements("name").FirstOrDefault().Value.ToString() == "F2IsDoubleHeight")
                             {
                                 try { hf2.Text = elem.Elements("value").FirstOrDefault().Value.ToString(); } catch { }
                             }
@@ -738,7 +737,7 @@ namespace OrderCheck.Windows.Devices.devices
                 // instead of being raised to the page.
                 if (!string.IsNullOrEmpty(nfPrinter.Text))
                 {
-                    var gui = new controls.CashRegisterGUI(nfPrinter.Tag.ToString(), nfPrinter.Text);
+                    var gui = new CashRegisterGUI(nfPrinter.Tag.ToString(), nfPrinter.Text);
                     gui.ShowDialog();
                 }
             }
