@@ -39,5 +39,7 @@ namespace OrderCheck
         public ObservableCollection<OrdersInfo> orderList { get => Get<ObservableCollection<OrdersInfo>>(); set => Set(value); }
         public ObservableCollection<Dish> dishList { get => Get<ObservableCollection<Dish>>(); set => Set(value); }
         public ObservableCollection<CashRegister> cafeSessions { get => Get<ObservableCollection<CashRegister>>(); set => Set(value); }
+        public Visibility gp { get => Get(Visibility.Collapsed); set => Set(value); }
+        public List<Windows.diagnostic.getPatches.PatchInfo> lp { get => Get<List<Windows.diagnostic.getPatches.PatchInfo>>(); set => Set(value); }
     }
 }

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using OrderCheck.Windows.diagnostic.getPatches;
+using Xunit;
+
+// TestDb points config.appDataFolder and VM._dataContext, which are static, at each test's own; test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace OrderCheck.Tests
+{
+    public class PatchTests
+    {
+        /// <summary>Serves the given paths on 127.0.0.1 and answers 404 to any other.</summary>
+        private sealed class Server : IDisposable
+        {
+            private readonly HttpListener listener = new HttpListener();
+            private readonly Dictionary<string, byte[]> files;
+            public string Url { get; }
+
+            public Server(Dictionary<string, byte[]> files)
+            {
+                this.files = files;
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+                probe.Stop();
+                listener.Prefixes.Add(Url);
+                listener.Start();
+                listener.BeginGetContext(Answer, null);
+            }
+
+            private void Answer(IAsyncResult result)
+            {
+                try
+                {
+                    var context = listener.EndGetContext(result);
+                    listener.BeginGetContext(Answer, null);
+                    if (files.TryGetValue(Uri.UnescapeDataString(context.Request.Url.AbsolutePath), out byte[] body))
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                    else
+                        context.Response.StatusCode = 404;
+                    context.Response.Close();
+                }
+                catch (Exception) { }
+            }
+
+            public void Dispose() => listener.Close();
+        }
+
+        [Fact]
+        public async Task TheListingGivesTheBuildsWithBothFilesNewestFirstAndNullWhenMissing()
+        {
+            string page = "<html><body><a href=\"../\">../</a>" +
+                          "<a href=\"p10.zip\">patch (build 10).zip</a><a href=\"p10.txt\">patch (build 10).txt</a>" +
+                          "<a href=\"p12.rar\">patch (build 12).rar</a><a href=\"p12.txt\">patch (build 12).txt</a>" +
+                          "<a href=\"p14.zip\">patch (build 14).zip</a><a href=\"readme.html\">readme.html</a></body></html>";
+            using (new TestDb())
+            using (var server = new Server(new Dictionary<string, byte[]> { ["/7.1/Patches/"] = Encoding.UTF8.GetBytes(page) }))
+            {
+                var patches = await helper.GetPatchFilesAsync(server.Url + "7.1/Patches/");
+                Assert.Equal(new[] { "12", "10" }, patches.Select(p => p.BuildNumber));
+                Assert.Equal("patch (build 12).rar", patches[0].ArchiveFileName);
+                Assert.Equal("patch (build 10).txt", patches[1].TxtFileName);
+                Assert.Equal("12", (await helper.GetLatestPatchFilesAsync(server.Url + "7.1/Patches/")).BuildNumber);
+
+                // The page then tries the version folder itself.
+                Assert.Null(await helper.GetPatchFilesAsync(server.Url + "7.2/Patches/"));
+                Assert.Null(await helper.GetLatestPatchFilesAsync(server.Url + "7.2/Patches/"));
+            }
+        }
+
+        [Fact]
+        public async Task ThePatchTextGivesTheLastHashAndTheFilesStandingAloneOnTheirLines()
+        {
+            string text = "Patch for build 12\r\nold: " + new string('a', 40) + "\r\nhash: " + new string('B', 40) + "\r\n" +
+                          "Files:\r\nResto.Front.Core.dll\r\n  braratroFront.Net.exe \r\nResto.Front.Core.dll\r\nsee Other.dll for details\r\n";
+            using (new TestDb())
+            using (var server = new Server(new Dictionary<string, byte[]> { ["/p12.txt"] = Encoding.UTF8.GetBytes(text) }))
+            {
+                var info = await helper.ExtractHashesFromUrlAsync(server.Url + "p12.txt");
+                Assert.Equal(new string('B', 40), info.hash);
+                Assert.Equal(new[] { "Resto.Front.Core.dll", "braratroFront.Net.exe" }, info.dll);
+            }
+        }
+    }
+}
+
