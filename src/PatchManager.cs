@@ -74,7 +74,7 @@ public class PatchManager
 												  .Distinct().ToList();
 
 					bool hasSingleRootFolder = rootDirs.Count == 1 &&
-											   archive.Entries.Any(e => e.IsDirectory && e.Key.StartsWith(rootDirs[0]));
+											   archive.Entries.Where(e => !e.IsDirectory).All(e => e.Key.IndexOfAny(new[] { '/', '\\' }) > 0);
 
 					OrderCheck.logs.Write(hasSingleRootFolder ?
 						"Структура: Папка с патчем -> Файлы. Убираем верхнюю папку." :

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -53,6 +54,19 @@ namespace OrderCheck.Tests
             public void Dispose() => listener.Close();
         }
 
+        private static byte[] Zip(params (string name, string text)[] entries)
+        {
+            var ms = new MemoryStream();
+            using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
+            {
+                foreach (var (name, text) in entries)
+                {
+                    using (var writer = new StreamWriter(zip.CreateEntry(name).Open())) writer.Write(text);
+                }
+            }
+            return ms.ToArray();
+        }
+
         [Fact]
         public async Task TheListingGivesTheBuildsWithBothFilesNewestFirstAndNullWhenMissing()
         {
@@ -88,6 +102,35 @@ namespace OrderCheck.Tests
                 Assert.Equal(new[] { "Resto.Front.Core.dll", "braratroFront.Net.exe" }, info.dll);
             }
         }
+
+        [Fact]
+        public async Task APatchInstallsIntoTheFrontFolderAndBacksUpWhatItReplaces()
+        {
+            using (var db = new TestDb())
+            using (var server = new Server(new Dictionary<string, byte[]>
+            {
+                // No folder entries: the single root folder is found from the files' paths.
+                ["/nested.zip"] = Zip(("Patch/a.dll", "new a"), ("Patch/sub/b.dll", "new b")),
+                ["/escape.zip"] = Zip(("c.dll", "new c"), ("../evil.dll", "evil")),
+            }))
+            {
+                string front = Path.Combine(db.Folder, "Front");
+                Directory.CreateDirectory(front);
+                File.WriteAllText(Path.Combine(front, "a.dll"), "old a");
+
+                await new PatchManager().ApplyFrontPatchAsync(server.Url + "nested.zip", front);
+
+                Assert.Equal("new a", File.ReadAllText(Path.Combine(front, "a.dll")));
+                Assert.Equal("new b", File.ReadAllText(Path.Combine(front, "sub", "b.dll")));
+                Assert.False(Directory.Exists(Path.Combine(front, "Patch")));
+                string backup = Directory.GetDirectories(front, "bak_*").Single();
+                Assert.Equal("old a", File.ReadAllText(Path.Combine(backup, "a.dll")));
+
+                await new PatchManager().ApplyFrontPatchAsync(server.Url + "escape.zip", front);
+
+                Assert.Equal("new c", File.ReadAllText(Path.Combine(front, "c.dll")));
+                Assert.False(File.Exists(Path.Combine(db.Folder, "evil.dll")));
+            }
+        }
     }
 }
-
