@@ -198,5 +198,10 @@ namespace OrderCheck
         {
             ShowPage(new Windows.diagnostic.getPatches.getPatches());
         }
+
+        private void CZsettings_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new offlineModeTest());
+        }
     }
 }

@@ -99,6 +99,13 @@ namespace OrderCheck.Windows.diagnostic
         public int ExpiredDaysLimit { get; set; }
     }
 
+    /// <summary>The body of the module's init request: {"token": …}.</summary>
+    public class q<T>
+    {
+        public T token { get; set; }
+        public q(T token) { this.token = token; }
+    }
+
     public class respJson
     {
         public string version { get; set; }
