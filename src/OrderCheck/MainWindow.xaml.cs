@@ -297,5 +297,15 @@ namespace OrderCheck
         {
             ShowPage(new Windows.Devices.restoreConfig.restoreConfig());
         }
+
+        private void InstallPatches_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.diagnostic.getPatches.getPatches());
+        }
+
+        private void CZsettings_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new offlineModeTest());
+        }
     }
 }
