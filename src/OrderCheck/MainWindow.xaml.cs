@@ -193,5 +193,15 @@ namespace OrderCheck
             closePageItem.Visibility = Visibility.Collapsed;
             mainPage.Visibility = Visibility.Visible;
         }
+
+        private void EventsViewer_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.EventsViewer.EventsMainPage());
+        }
+
+        private void LoyaltyLogParser_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.braratroCard5Tools.LoyaltyLogParser.LoyaltyLogParserPage());
+        }
     }
 }
