@@ -12,6 +12,8 @@ namespace OrderCheck.Windows.EventsViewer
         {
             InitializeComponent();
             ApplyLocalization();
+            // The transactions dot turns green once a transactions file holding the order is found.
+            DataContextChanged += (s, e) => TransStatusDot.Fill = (e.NewValue as OrderFullDetails)?.TransactionsFound == true ? System.Windows.Media.Brushes.Green : System.Windows.Media.Brushes.Gray;
         }
 
         /// <summary>
@@ -110,6 +112,7 @@ namespace OrderCheck.Windows.EventsViewer
             Name_OrderTechnicalView_TextBlock_150.Text = VM_Lang.ot_FinancialTransactions;
 
             Name_OrderTechnicalView_GroupBox_151.Header = VM_Lang.ot_Prepayments;
+            Name_OrderTechnicalView_GroupBox_152.Header = VM_Lang.ot_AppliedDiscounts;
 
             Name_OrderTechnicalView_Button_155.Content = VM_Lang.ot_CopyFullReport;
             Name_OrderTechnicalView_GroupBox_156.Header = VM_Lang.ot_DataSources;
@@ -117,6 +120,17 @@ namespace OrderCheck.Windows.EventsViewer
             Name_OrderTechnicalView_TextBlock_157.Text = VM_Lang.ot_EventsDb;
             Name_OrderTechnicalView_TextBlock_158.Text = VM_Lang.ot_TransactionsDb;
             Name_OrderTechnicalView_TextBlock_159.Text = VM_Lang.ot_TempPathNote;
+        }
+
+        /// <summary>
+        /// Template labels of the discount list are not reachable through named fields, so each
+        /// takes its text when it loads.
+        /// </summary>
+        private void TemplateLabel_Loaded(object sender, RoutedEventArgs e)
+        {
+            var lang = VM._dataContext.lang;
+            if (sender is TextBlock tb && lang != null)
+                tb.Text = tb.Name == "Name_OrderTechnicalView_TextBlock_153" ? lang.ot_CampaignId : lang.ot_TypeGuid;
         }
 
         private void Copy_Click(object sender, RoutedEventArgs e)
