@@ -307,5 +307,15 @@ namespace OrderCheck
         {
             ShowPage(new offlineModeTest());
         }
+
+        private void EventsViewer_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.EventsViewer.EventsMainPage());
+        }
+
+        private void LoyaltyLogParser_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.braratroCard5Tools.LoyaltyLogParser.LoyaltyLogParserPage());
+        }
     }
 }
