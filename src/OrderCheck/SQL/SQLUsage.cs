@@ -67,25 +67,7 @@ namespace OrderCheck
         public static List<string> GetDataTables(string sql, SQLConnectionClass connection)
         {
             if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetDataTables(sql, sqlCe);
-            try
-            {
-                var collect = new List<string>();
-                using (var reader = Command(connection.dbConnection, sql).ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        if (reader.FieldCount > 0)
-                        {
-                            collect.Add(string.Join(";", Enumerable.Range(0, reader.FieldCount).Select(i => reader[i])));
-                        }
-                    }
-                }
-                return collect;
-            }
-            catch (Exception)
-            {
-                return null;
-            }
+            return Rows(connection.dbConnection, sql, row => string.Join(";", Enumerable.Range(0, row.FieldCount).Select(i => row[i])))?.ToList();
         }
 
         /// <summary>The first field of the first row, or null when there is no row.</summary>
@@ -265,32 +247,23 @@ namespace OrderCheck
         public static ObservableCollection<UserDB> GetUsers(string sql, SQLConnectionClass connection)
         {
             if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetUsers(sqlCe, sql);
-            try
+            var users = Rows(connection.dbConnection, sql, row =>
             {
-                var collect = new ObservableCollection<UserDB>();
-                using (var reader = Command(connection.dbConnection, sql).ExecuteReader())
+                var user = new UserDB { Id = Text(row["Id"]), NameValue = Text(row["NameValue"]), Pin = Text(row["Pin"]), MainRoleId = Text(row["MainRoleId"]), CardSlip = Text(row["CardSlip"]) };
+                try
                 {
-                    while (reader.Read())
-                    {
-                        var user = new UserDB { Id = Text(reader["Id"]), NameValue = Text(reader["NameValue"]), Pin = Text(reader["Pin"]), MainRoleId = Text(reader["MainRoleId"]), CardSlip = Text(reader["CardSlip"]) };
-                        try
-                        {
-                            string role(string column) => LastField(connection.dbConnection, "SELECT " + column + " FROM Roles where id like @p0;", user.MainRoleId);
-                            string name = role("NameValue");
-                            user.MainRoleName = name.Length > 2 ? name : role("NameResourceId");
-                        }
-                        catch (Exception e) { Console.WriteLine(e.Message + "\r" + e.StackTrace); }
-                        collect.Add(user);
-                    }
+                    string role(string column) => LastField(connection.dbConnection, "SELECT " + column + " FROM Roles where id like @p0;", user.MainRoleId);
+                    string name = role("NameValue");
+                    user.MainRoleName = name.Length > 2 ? name : role("NameResourceId");
                 }
-                logs.Write(collect.Count == 0 ? "No data found." : collect.Count + " users found.", "");
-                return collect;
-            }
-            catch (SQLiteException ex)
+                catch (Exception e) { Console.WriteLine(e.Message + "\r" + e.StackTrace); }
+                return user;
+            });
+            if (users != null)
             {
-                logs.Write(ex.Message, ex.StackTrace);
-                return null;
+                logs.Write(users.Count == 0 ? "No data found." : users.Count + " users found.", "");
             }
+            return users;
         }
 
         /// <summary>The opened bottles the query finds; Total is what was poured from each, in cocktails and closed orders.</summary>
@@ -360,26 +333,13 @@ namespace OrderCheck
 
         private static ObservableCollection<OrdersDB> ReadEntities(string sql, IDbConnection conn, string typePrefix)
         {
-            try
+            var collect = Rows(conn, sql, row => new OrdersDB { id = Text(row["id"]), type = typePrefix == null ? Text(row["type"]) : Text(row["type"]).Replace(typePrefix, ""), xml = Text(row["xml"]) });
+            if (collect != null)
             {
-                var collect = new ObservableCollection<OrdersDB>();
-                using (var reader = Command(conn, sql).ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        string type = Text(reader["type"]);
-                        collect.Add(new OrdersDB { id = Text(reader["id"]), type = typePrefix == null ? type : type.Replace(typePrefix, ""), xml = Text(reader["xml"]) });
-                    }
-                }
                 Console.WriteLine("SQL: " + sql);
                 logs.Write(collect.Count == 0 ? "No data found." : collect.Count + " items found.", "");
-                return collect;
             }
-            catch (SQLiteException ex)
-            {
-                logs.Write(ex.Message, ex.StackTrace);
-                return null;
-            }
+            return collect;
         }
 
         /// <summary>The last field of the last row, with the values bound to @p0, @p1, …</summary>
