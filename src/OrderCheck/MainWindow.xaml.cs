@@ -193,5 +193,10 @@ namespace OrderCheck
             closePageItem.Visibility = Visibility.Collapsed;
             mainPage.Visibility = Visibility.Visible;
         }
+
+        private void SQLScriptsRunner_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new ClassicSearch());
+        }
     }
 }

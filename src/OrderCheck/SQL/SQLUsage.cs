@@ -260,6 +260,21 @@ namespace OrderCheck
             }
         }
 
+        /// <summary>
+        /// Runs a statement typed by the user: its rows and their number, or null and the number of rows it
+        /// changed when it gives no data set. Both engines go through ADO.NET's common classes; errors are thrown.
+        /// </summary>
+        public static async Task<(DataTable rows, int count)> RunScript(string sql, SQLConnectionClass connection)
+        {
+            using (var reader = await ((DbCommand)Command(connection.dbConnection, sql)).ExecuteReaderAsync())
+            {
+                if (reader.FieldCount == 0) return (null, reader.RecordsAffected);
+                var rows = new DataTable { CaseSensitive = false };
+                rows.Load(reader);
+                return (rows, rows.Rows.Count);
+            }
+        }
+
         /// <summary>A column that holds <r><xml>…</xml></r> keeps a second document as the text of xml.</summary>
         private static XmlDocument StoredXml(string column)
         {

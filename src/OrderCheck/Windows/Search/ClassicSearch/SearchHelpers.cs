@@ -21,7 +21,7 @@ namespace OrderCheck.Windows.Search.ClassicSearch
                 foreach (DataGridCellInfo itemInfo in selectedCells)
                 {
 
-                    string currentCell = ((DataRowView)itemInfo.Item)[itemInfo.Column.DisplayIndex].ToString();
+                    string currentCell = ((DataRowView)itemInfo.Item)[DataGrid.Columns.IndexOf(itemInfo.Column)].ToString();
 
                     if (i == 0)
                     {
