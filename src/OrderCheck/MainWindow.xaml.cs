@@ -198,5 +198,10 @@ namespace OrderCheck
         {
             ShowPage(new ClassicSearch());
         }
+
+        private void UltimateSearch_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new UltimateSearchPage());
+        }
     }
 }

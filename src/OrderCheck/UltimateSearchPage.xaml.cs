@@ -89,9 +89,9 @@ public partial class UltimateSearchPage: Page {
     /// hit.
     /// </summary>
     public async Task<List<searchResult>> startingSerach(string searchText, progressChange progressList) {
-        var max = progressList.max;
-        var progress = progressList.progress;
-        var name = progressList.name;
+        IProgress<int> max = progressList.max;
+        IProgress<int> progress = progressList.progress;
+        IProgress<string> name = progressList.name;
         string sqlCeQuery = "select table_name from information_schema.tables where TABLE_TYPE <> 'VIEW'";
         string sqlLiteQuery = "SELECT name from sqlite_master WHERE type like 'table'";
         string query = null;
@@ -160,9 +160,9 @@ public partial class UltimateSearchPage: Page {
 
                     // Tables with no match in any column are left out of the result.
                     if (dataTable.Rows.Count >= 1) {
-                        foreach (var item in listTable) {
+                        foreach (var item in listTable.Where(t => t != dataTable)) {
                             try {
-                                dataTable.Rows.Add(item);
+                                dataTable.Merge(item);
                             } catch (Exception ex) {
                                 Console.WriteLine(ex.Message + "\r" + ex.StackTrace);
                             }
