@@ -203,5 +203,10 @@ namespace OrderCheck
         {
             ShowPage(new UltimateSearchPage());
         }
+
+        private void FindAndReplace_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Search.findAndChange());
+        }
     }
 }

@@ -92,7 +92,7 @@ namespace OrderCheck.Windows.Search
         {
             logs("SQL: " + searchText);
             DataTable data = await SQLUsage.PullData(searchText, MainWindow.SQLConnectionClass);
-            if (data.DefaultView != null)
+            if (data != null)
             {
                 logs("Founded " + data.DefaultView.Count + " rows");
                 return data.DefaultView;
@@ -138,7 +138,7 @@ namespace OrderCheck.Windows.Search
                             {
                                 afterText = afterText.Replace("'", "''");
                             }
-                            string result = SQLUsage.RunAndReturn(string.Format("UPDATE {0} SET {1} = '{2}' WHERE id = '{3}'",
+                            string result = SQLUsage.RunRawAndReturn(string.Format("UPDATE {0} SET {1} = '{2}' WHERE id = '{3}'",
                                 table, column, afterText, itemGuid), MainWindow.SQLConnectionClass);
                             if (result != null)
                             {
