@@ -208,5 +208,10 @@ namespace OrderCheck
         {
             ShowPage(new Windows.Search.findAndChange());
         }
+
+        private void DatabaseItemsCount_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.GetInfoRows.getInfoDatabase());
+        }
     }
 }

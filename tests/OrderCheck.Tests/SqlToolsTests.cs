@@ -53,5 +53,18 @@ namespace OrderCheck.Tests
             var table = SqlSyntaxValidator.ParseDatabaseError("The specified table does not exist. [ Nowhere ]", "SELECT * FROM Nowhere");
             Assert.Equal((14, 7), (table.StartOffset, table.Length));
         }
+
+        [Fact]
+        public void TablesAreCountedOnBothEngines()
+        {
+            foreach (string extension in new[] { ".db", ".sdf" })
+            {
+                using (var db = new TestDb(extension))
+                {
+                    db.Run("INSERT INTO Products VALUES ('p1', 'Tea', 'GOODS'), ('p2', 'Soup', 'DISH')");
+                    Assert.Equal(2, SQLUsage.GetDatabaseItemsCount("SELECT * FROM [Products];", db.Open()).count);
+                }
+            }
+        }
     }
 }

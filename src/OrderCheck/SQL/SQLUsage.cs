@@ -260,6 +260,28 @@ namespace OrderCheck
             }
         }
 
+        /// <summary>The number of rows the query gives, or null on error.</summary>
+        public static infoSize GetDatabaseItemsCount(string sql, SQLConnectionClass connection)
+        {
+            if (connection.dbConnection is SqlCeConnection sqlCe) return SQLCe.GetDatabaseItemsCount(sqlCe, sql);
+            try
+            {
+                var infoSize = new infoSize();
+                using (var reader = Command(connection.dbConnection, sql).ExecuteReader())
+                {
+                    while (reader.Read()) infoSize.count++;
+                }
+                Console.WriteLine("SQL: " + sql);
+                logs.Write(infoSize.count == 0 ? "No data found." : infoSize.count + " items found.", "");
+                return infoSize;
+            }
+            catch (SQLiteException ex)
+            {
+                logs.Write(ex.Message, ex.StackTrace);
+                return null;
+            }
+        }
+
         /// <summary>
         /// Runs a statement typed by the user: its rows and their number, or null and the number of rows it
         /// changed when it gives no data set. Both engines go through ADO.NET's common classes; errors are thrown.

@@ -1,5 +1,4 @@
 using OrderCheck.language;
-using OrderCheck.system;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
