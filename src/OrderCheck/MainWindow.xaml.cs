@@ -317,5 +317,25 @@ namespace OrderCheck
         {
             ShowPage(new Windows.braratroCard5Tools.LoyaltyLogParser.LoyaltyLogParserPage());
         }
+
+        private void SQLScriptsRunner_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new ClassicSearch());
+        }
+
+        private void UltimateSearch_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new UltimateSearchPage());
+        }
+
+        private void FindAndReplace_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.Search.findAndChange());
+        }
+
+        private void DatabaseItemsCount_Click(object sender, RoutedEventArgs e)
+        {
+            ShowPage(new Windows.GetInfoRows.getInfoDatabase());
+        }
     }
 }
