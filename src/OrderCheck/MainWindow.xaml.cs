@@ -32,6 +32,8 @@ namespace OrderCheck
         public static string OrderXml;
         public static string OrderId;
 
+        private const string DatabaseFilter = "SQL CE / SQLite (*.sdf;*.db)|*.sdf;*.db|*.*|*.*";
+
         /// <summary>Set while a page opened from the menu navigates, so that its back history is dropped.</summary>
         private bool pageFromMenu;
 
@@ -83,7 +85,7 @@ namespace OrderCheck
             var dialog = new OpenFileDialog
             {
                 Title = VM._dataContext.lang.databaseChooseFile,
-                Filter = "SQL CE / SQLite (*.sdf;*.db)|*.sdf;*.db|*.*|*.*"
+                Filter = DatabaseFilter
             };
             if (dialog.ShowDialog(this) != true)
             {
@@ -251,8 +253,8 @@ namespace OrderCheck
         private void BanquetsTransfer_Click(object sender, RoutedEventArgs e)
         {
             msgBox(VM._dataContext.lang.banquetTransferManual);
-            var backup = new OpenFileDialog { Title = VM._dataContext.lang.databaseChooseFile, Filter = "SQL CE / SQLite (*.sdf;*.db)|*.sdf;*.db" };
-            var current = new OpenFileDialog { Title = VM._dataContext.lang.databaseChooseFile, Filter = backup.Filter };
+            var backup = new OpenFileDialog { Title = VM._dataContext.lang.databaseChooseFile, Filter = DatabaseFilter };
+            var current = new OpenFileDialog { Title = VM._dataContext.lang.databaseChooseFile, Filter = DatabaseFilter };
             if (backup.ShowDialog(this) != true || current.ShowDialog(this) != true)
             {
                 return;
