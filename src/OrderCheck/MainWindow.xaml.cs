@@ -91,7 +91,7 @@ namespace OrderCheck
             {
                 return;
             }
-            SQLConnectionClass?.dbConnection?.Close();
+            CloseConnection_Click(sender, e);
             _databasePath = dialog.FileName;
             SQLConnectionClass = helpers.CheckConnection(_databasePath);
             SQLCe = SQLConnectionClass.sqlCe;
@@ -119,6 +119,8 @@ namespace OrderCheck
             VM._dataContext.cafeSessions = null;
             VM._dataContext.dishList = null;
             VM._dataContext.orderOpened = Visibility.Collapsed;
+            OrderXml = OrderId = fixreserveSQL = VM._dataContext.orderInfo = null;
+            VM._dataContext.fixReserveVisiblity = Visibility.Collapsed;
         }
 
         private void OpenOrder_Click(object sender, RoutedEventArgs e)
