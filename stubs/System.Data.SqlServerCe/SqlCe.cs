@@ -60,7 +60,8 @@ namespace System.Data.SqlServerCe
         public override ConnectionState State => Inner.State;
         public override void ChangeDatabase(string databaseName) => Inner.ChangeDatabase(databaseName);
         public override void Close() => Inner.Close();
-        public override void Open() => SqlCeException.Wrap(() => { Inner.Open(); return 0; });
+        /// <summary>Opens the file and reads its schema version, so that a damaged file fails here as it does in SQL CE.</summary>
+        public override void Open() => SqlCeException.Wrap(() => { Inner.Open(); using (var check = new SQLiteCommand("PRAGMA schema_version;", Inner)) return check.ExecuteScalar(); });
         public override DataTable GetSchema(string collectionName) => Inner.GetSchema(collectionName);
         public new SqlCeCommand CreateCommand() => new SqlCeCommand(null, this);
         protected override DbCommand CreateDbCommand() => CreateCommand();
@@ -174,7 +175,7 @@ namespace System.Data.SqlServerCe
     {
     }
 
-    /// <summary>SQL CE's engine over the same SQLite file: Verify is SQLite's integrity check, Repair rebuilds the file.</summary>
+    /// <summary>SQL CE's engine over the same SQLite file: Verify is SQLite's integrity check, Repair rebuilds the indexes and the file.</summary>
     public sealed class SqlCeEngine : IDisposable
     {
         private readonly SqlCeConnection connection;
@@ -187,7 +188,7 @@ namespace System.Data.SqlServerCe
             catch (SqlCeException) { return false; }
         }
 
-        /// <summary>REINDEX and VACUUM rebuild the indexes and the file; rows SQLite can't read stay out.</summary>
+        /// <summary>REINDEX and VACUUM mend index damage; they drop no unreadable rows, and on a file SQLite can't read at all they fail.</summary>
         public void Repair(string connectionString, RepairOption options)
         {
             Run("REINDEX;");
