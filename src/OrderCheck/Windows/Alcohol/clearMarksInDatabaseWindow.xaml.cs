@@ -131,19 +131,16 @@ namespace OrderCheck.Windows.Alcohol
                             {
                                 try
                                 {
-                                    // The lookup ignores case, but the check below also needs
-                                    // exact case, so a stamp differing only in case falls through
-                                    // to the product check and can be deleted as missing from the
-                                    // front.
+                                    // The stamps are matched ignoring case.
                                     var isSold = soldMarks.FirstOrDefault(x => x.ToUpper() == item.ExciseStamp.ToUpper());
                                     var test = inWorkMarks.FirstOrDefault(x => x.ToUpper() == item.ExciseStamp.ToUpper());
-                                    if (isSold != null && isSold == item.ExciseStamp)
+                                    if (isSold != null)
                                     {
                                         logs.Write("Delete mark: " + item.ExciseStamp + " Reason: Sold");
                                         SQLUsage.RunRawAndReturn("DELETE FROM OpenForBottling WHERE Id = '" + sqlValue(item.Id) + "';", MainWindow.SQLConnectionClass);
                                         success++;
                                     }
-                                    else if (test != null && test == item.ExciseStamp)
+                                    else if (test != null)
                                     {
                                         alcGood++;
                                         continue;
