@@ -210,13 +210,14 @@ namespace OrderCheck.Windows.braratroCard5Tools.LoyaltyLogParser
                         {
                             orderGuid = searchTarget.ToLower();
                             // Unlike the order-number branch, this takes the first match in the
-                            // trace log, not the last.
-                            var correlationMatch = Regex.Match(traceLogContent, @"CorrelationId:\s*([a-f0-9\-]+).*?order\s+" + Regex.Escape(orderGuid), RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                            // trace log, not the last. No other CorrelationId may stand between
+                            // the id and the order, so the id is that of the entry naming the order.
+                            var correlationMatch = Regex.Match(traceLogContent, @"CorrelationId:\s*([a-f0-9\-]+)(?:(?!CorrelationId:).)*?order\s+" + Regex.Escape(orderGuid), RegexOptions.IgnoreCase | RegexOptions.Singleline);
                             if (correlationMatch.Success) correlationId = correlationMatch.Groups[1].Value;
                         }
                         else
                         {
-                            var correlationMatches = Regex.Matches(fullLogContent, @"Order\s+" + Regex.Escape(searchTarget) + @".*?CorrelationId:\s*([a-f0-9\-]+)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                            var correlationMatches = Regex.Matches(fullLogContent, @"Order\s+" + Regex.Escape(searchTarget) + @"(?!\d).*?CorrelationId:\s*([a-f0-9\-]+)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
                             if (correlationMatches.Count > 0) correlationId = correlationMatches[correlationMatches.Count - 1].Groups[1].Value;
 
                             // The GUID is taken from the bracket after the order number on a Close
