@@ -98,13 +98,13 @@ namespace OrderCheck.Windows.diagnostic
                 string cis = "";
                 try
                 {
-                    if (markBox.Text.Contains(gsBox.Text))
+                    if (gsBox.Text.Length > 0 && markBox.Text.Contains(gsBox.Text))
                     {
                         cis = markBox.Text.Replace(gsBox.Text, ((char)29).ToString()).Split(((char)29))[0];
                     }
                     else
                     {
-                        cis = markBox.Text;
+                        cis = markBox.Text.Split(((char)29))[0];
                     }
                     
                 }
@@ -267,7 +267,7 @@ namespace OrderCheck.Windows.diagnostic
         {
             try
             {
-                markBox.Text = markBox.Text.Replace(((char)29).ToString(), gsBox.Text);
+                if (gsBox.Text.Length > 0) markBox.Text = markBox.Text.Replace(((char)29).ToString(), gsBox.Text);
             }
             catch
             {
