@@ -93,14 +93,19 @@ namespace OrderCheck.Tests
             {
                 first.Run("INSERT INTO FrontEntities VALUES ('a', 'T', '<r>new</r>'), ('b', 'T', '<r>changed</r>')");
                 second.Run("INSERT INTO FrontEntities VALUES ('b', 'T', '<r>old</r>'), ('c', 'T', '<r>own</r>')");
+                first.Run("CREATE TABLE ReservesTables (ReserveId TEXT, TableId TEXT, Seat TEXT); INSERT INTO ReservesTables VALUES ('r1', 't1', NULL)");
+                second.Run("CREATE TABLE ReservesTables (ReserveId TEXT, TableId TEXT, Seat TEXT)");
                 string firstString = "Data Source=" + first.DbPath + ";Version=3;", secondString = "Data Source=" + second.DbPath + ";Version=3;";
                 string rows() => string.Join(",", SQLUsage.GetDataTables("SELECT Id, Xml FROM FrontEntities ORDER BY Id", second.Open()));
+                string links() => string.Join(",", SQLUsage.GetDataTables("SELECT ReserveId, TableId FROM ReservesTables", second.Open()));
 
                 new SQLiteSyncer().SyncDatabases(firstString, secondString, false);
                 Assert.Equal("a;<r>new</r>,b;<r>old</r>,c;<r>own</r>", rows());
+                Assert.Equal("r1;t1", links());
 
                 new SQLiteSyncer().SyncDatabases(firstString, secondString, true);
                 Assert.Equal("a;<r>new</r>,b;<r>changed</r>,c;<r>own</r>", rows());
+                Assert.Equal("r1;t1", links());
             }
         }
 

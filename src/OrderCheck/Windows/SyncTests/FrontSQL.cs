@@ -32,7 +32,9 @@ namespace OrderCheck.DataBaseSyncCS
         /// <summary>
         /// Brings the rows of the first database's tables into the same tables of the second, by Id:
         /// a row that the second lacks is inserted; a row that both hold stays, or with deleteBeforeSync
-        /// is deleted from the second and written again from the first. Each table is one transaction.
+        /// is deleted from the second and written again from the first. In a table without an Id
+        /// column a row that the second lacks (all its columns equal) is inserted and nothing is
+        /// replaced. Each table is one transaction.
         /// </summary>
         internal static void Sync(DbConnection first, DbConnection second, bool deleteBeforeSync)
         {
@@ -79,7 +81,6 @@ namespace OrderCheck.DataBaseSyncCS
                 }
             }
             int id = Array.FindIndex(columns, c => c.Equals("Id", StringComparison.OrdinalIgnoreCase));
-            if (id < 0) return "no Id column, skipped";
 
             string insert = "INSERT INTO [" + table + "] (" + string.Join(",", columns.Select(c => "[" + c + "]")) + ") VALUES (" + string.Join(",", columns.Select((c, i) => "@p" + i)) + ")";
             int added = 0, replaced = 0;
@@ -87,8 +88,10 @@ namespace OrderCheck.DataBaseSyncCS
             {
                 foreach (var row in rows)
                 {
-                    bool held = Convert.ToInt32(Command(second, transaction, "SELECT COUNT(*) FROM [" + table + "] WHERE [Id] = @p0", row[id]).ExecuteScalar()) > 0;
-                    if (held && !deleteBeforeSync) continue;
+                    // Without an Id column the second holds a row when all its columns are equal.
+                    string where = id >= 0 ? "[Id] = @p0" : string.Join(" AND ", columns.Select((c, i) => "[" + c + "]" + (row[i] is DBNull ? " IS NULL" : " = @p" + i)));
+                    bool held = Convert.ToInt32(Command(second, transaction, "SELECT COUNT(*) FROM [" + table + "] WHERE " + where, id >= 0 ? new[] { row[id] } : row).ExecuteScalar()) > 0;
+                    if (held && (id < 0 || !deleteBeforeSync)) continue;
                     if (held) Command(second, transaction, "DELETE FROM [" + table + "] WHERE [Id] = @p0", row[id]).ExecuteNonQuery();
                     Command(second, transaction, insert, row).ExecuteNonQuery();
                     if (held) replaced++; else added++;
