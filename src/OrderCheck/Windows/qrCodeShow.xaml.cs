@@ -27,9 +27,8 @@ namespace OrderCheck.Windows
         {
             InitializeComponent();
             rawName = dish;
-            // Only the "&#x1D;" entity is converted for encoding. Other HTML entities in the input
-            // go into the DataMatrix unchanged.
-            String rawDecodeQrCode = dish.Replace("&#x1D;", '\u001D'.ToString());
+            // The code is fully decoded for encoding; "&#x1D;" becomes the real 0x1D character.
+            String rawDecodeQrCode = HttpUtility.HtmlDecode(dish);
             String rawNotDecodeQrCode = dish.Replace("&#x1D;", "{GS}");
             try
             {
