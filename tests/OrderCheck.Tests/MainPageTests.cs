@@ -138,6 +138,10 @@ namespace OrderCheck.Tests
             using (var db = new TestDb())
             {
                 string file = Path.Combine(db.Folder, "orderCheck", "config.json");
+                config.frontPath = null;
+                config.readConfig();
+                Assert.Contains(@"\braratro\braratroRMS\Front.Net\", config.frontPath);
+
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
                 File.WriteAllText(file, "{\"lang\":\"ru\",\"frontPath\":\"C:\\\\front\\\\\",\"uid\":\"u\"}");
                 config.readConfig();

@@ -126,6 +126,11 @@ namespace OrderCheck.Methods
                 {
                     chosenLang = "en";
                     VM._dataContext.lang = language.EN_us.lang();
+                    string programFiles = Environment.ExpandEnvironmentVariables("%ProgramW6432%");
+                    string programFilesX86 = Environment.ExpandEnvironmentVariables("%ProgramFiles(x86)%");
+                    string braratroPath = "\\braratro\\braratroRMS\\Front.Net\\";
+                    frontPath = getLocation(programFiles, programFilesX86, braratroPath, "braratroFront.Net.exe") ?? programFiles + braratroPath;
+                    uid = metric.GetMachineGuid();
                     saveConig();
                 }
             }
