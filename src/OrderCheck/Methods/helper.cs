@@ -54,6 +54,14 @@ namespace OrderCheck.Methods
                 {
                     returnString = "ERROR";
                     Console.WriteLine(ex.Message + "\r" + ex.StackTrace);
+                    try
+                    {
+                        MainWindow.SQLConnectionClass.dbConnection.Open();
+                    }
+                    catch (Exception openEx)
+                    {
+                        Console.WriteLine("Open: " + openEx.Message + "\r" + openEx.StackTrace);
+                    }
                 }
             }
             return returnString;
