@@ -90,6 +90,10 @@ namespace OrderCheck.Tests
                     var lang = VM._dataContext.lang;
                     Assert.Contains($"{lang.name}: Cash | {lang.isPrepay}: true | {lang.sum}: 150", VM._dataContext.orderInfo);
                     Assert.Contains($"Happy hour ({lang.discount}): 12,5", VM._dataContext.orderInfo);
+
+                    VM._dataContext.orderInfo = "";
+                    Search.getDiscountsInfo(helper.fromXML("<r><discounts><fixedAppliedDiscounts><i><discount><type>disc</type></discount><discountSums><v>12.5</v><v>-2</v></discountSums></i></fixedAppliedDiscounts></discounts></r>"), connection);
+                    Assert.Contains($"Happy hour ({lang.discount}): 10,5", VM._dataContext.orderInfo);
                 }
             }
             finally

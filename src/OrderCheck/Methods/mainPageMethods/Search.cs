@@ -786,18 +786,24 @@ namespace OrderCheck.Methods.mainPageMethods
                     foreach (var xmlNode in discountsSum)
                     {
                         string litr = (((XmlNode)xmlNode).InnerText).Replace('.', ',');
+                        bool valueNegative = false;
                         if (litr.StartsWith("-"))
                         {
-                            // A negative stored sum is treated as an extra charge. The sign is
-                            // removed, so the value shown is always positive.
-                            isNegative = true;
+                            // A negative stored sum counts against the discount.
+                            valueNegative = true;
                             litr = litr.Replace("-", "");
                         }
-                        // Only the last discountSums value is kept, and isNegative stays set once
-                        // any value was negative. For example, values -5 then 3 show an extra
-                        // charge of 3.
-                        sum = Convert.ToDouble(litr);
+                        // All discountSums values are added with their signs, so the net amount
+                        // of all lines is kept.
+                        sum += valueNegative ? -Convert.ToDouble(litr) : Convert.ToDouble(litr);
 
+                    }
+                    // A negative net sum is treated as an extra charge. The sign is removed, so
+                    // the value shown is always positive.
+                    if (sum < 0)
+                    {
+                        isNegative = true;
+                        sum = -sum;
                     }
                     if (isNegative)
                     {
