@@ -19,11 +19,12 @@ namespace OrderCheck.Windows.Alcohol
     public partial class AlcoholInfo : Page
     {
         /// <summary>
-        /// Static, so the purge handler reads the list of the last AlcoholInfo page created, not
+        /// Static, so it holds the list of the last AlcoholInfo page created, not
         /// necessarily this one.
         /// </summary>
         public static ObservableCollection<OpenForBottling> listItems { get; set; }
         public static string ProductId { get; set; }
+        private string pageProductId;
 
         private static string EscapeSql(string value)
         {
@@ -44,6 +45,7 @@ namespace OrderCheck.Windows.Alcohol
             ObservableCollection<OpenForBottling> alcList = SQLUsage.GetAlcohol("SELECT * FROM OpenForBottling WHERE ProductId like '" + EscapeSql(item.ProductId) + "';", MainWindow.SQLConnectionClass);
 
             ProductId = item.ProductId;
+            pageProductId = item.ProductId;
 
             idBox.Text = item.ProductId;
             nameBox.Text = item.Name;
@@ -236,7 +238,7 @@ namespace OrderCheck.Windows.Alcohol
 
             if (next)
             {
-                var start = AlcoholInfo.listItems;
+                var start = listBuffer;
                 Console.WriteLine("Before items count: " + start.Count().ToString());
 
                 try
@@ -285,10 +287,16 @@ namespace OrderCheck.Windows.Alcohol
                             }
                         }
 
-                        // Reloaded from the database after deleting, but listItems and listBuffer
-                        // still hold the rows from before the purge.
-                        ObservableCollection<OpenForBottling> alcList = SQLUsage.GetAlcohol("SELECT * FROM OpenForBottling WHERE ProductId like '" + EscapeSql(ProductId) + "';", MainWindow.SQLConnectionClass);
+                        // Reloaded from the database after deleting, and the page's lists and
+                        // totals follow the reloaded rows.
+                        ObservableCollection<OpenForBottling> alcList = SQLUsage.GetAlcohol("SELECT * FROM OpenForBottling WHERE ProductId like '" + EscapeSql(pageProductId) + "';", MainWindow.SQLConnectionClass);
                         StampsGrid.ItemsSource = alcList;
+                        if (listItems == listBuffer)
+                        {
+                            listItems = alcList;
+                        }
+                        listBuffer = alcList;
+                        Calculate(alcList);
 
                         MainWindow.msgBox("Успешно удалено " + countSuccess.ToString() + " записей из БД. Ошибок - " + countError.ToString());
                     }
