@@ -105,9 +105,9 @@ namespace OrderCheck.Windows.Departments.GUI
                 GetCashSettings(xml);
                 
                 // Terminal rows list every bill binding first, then every reserve binding. Both
-                // lists are set only by GetTerminals, so if it throws before assigning them,
-                // Concat gets null and the catch below skips the rest of this setup.
-                terminalsGrid.ItemsSource = terminalSettingsListBill.Concat(terminalSettingsListReserve);
+                // lists are set only by GetTerminals, so if it does not assign them, an empty
+                // list stands in for each missing one.
+                terminalsGrid.ItemsSource = (terminalSettingsListBill ?? new List<terminalInfo>()).Concat(terminalSettingsListReserve ?? new List<terminalInfo>());
 
                 // The grid shows xslt templates first, then razor ones. If no
                 // chequeTemplatesSettings element exists, both lists stay null and this line
@@ -489,11 +489,10 @@ namespace OrderCheck.Windows.Departments.GUI
 
         private void copyTemplate_Click(object sender, RoutedEventArgs e)
         {
-            // This runs outside the try, so a null Tag (a template with no rawCode) throws out of
-            // the click handler.
-            string template = (sender as Button).Tag.ToString();
+            // A null Tag (a template with no rawCode) throws inside the try and is ignored.
             try
             {
+                string template = (sender as Button).Tag.ToString();
                 copyToClipboard(template);
                 MainWindow.msgBox(_dataContext.lang.done);
             }
