@@ -856,11 +856,18 @@ namespace OrderCheck.Windows.Departments.GUI
                 {
                     string match = doc.Root.Elements("defaultPaymentType").FirstOrDefault().Value.ToString();
 
-                    string renamedMatch = braratroNames.getName(XDocument.Parse(SQLUsage.GetDatabase("SELECT * FROM Entities where id like '%" + escapeSql(match) + "%';", MainWindow.SQLConnectionClass).First().xml).Root.Elements("name").FirstOrDefault().Value.ToString());
-                    defaultPaymentTypeBox.Text = renamedMatch;
-                    // The check is set only when the payment type entity and its name both
-                    // resolve. Any failure unchecks it.
-                    defaultPaymentTypeCheck.IsChecked = true;
+                    if (!string.IsNullOrEmpty(match))
+                    {
+                        string renamedMatch = braratroNames.getName(XDocument.Parse(SQLUsage.GetDatabase("SELECT * FROM Entities where id like '%" + escapeSql(match) + "%';", MainWindow.SQLConnectionClass).First().xml).Root.Elements("name").FirstOrDefault().Value.ToString());
+                        defaultPaymentTypeBox.Text = renamedMatch;
+                        // The check is set only when the payment type entity and its name both
+                        // resolve. Any failure, or an empty value, unchecks it.
+                        defaultPaymentTypeCheck.IsChecked = true;
+                    }
+                    else
+                    {
+                        defaultPaymentTypeCheck.IsChecked = false;
+                    }
                 }
                 catch
                 {
