@@ -599,11 +599,19 @@ namespace OrderCheck.Windows.Departments.GUI
                     tablesInfo tinfo = new tablesInfo();
                     tinfo.id = item.Value.ToString();
 
-                    // This lookup and parse are outside any inner try. One table id with no entity
-                    // row throws out of the loop, so the grid gets no rows and the error goes to
-                    // the constructor's console log.
-                    var xmlData = SQLUsage.GetDatabase("SELECT * FROM Entities where id like '" + escapeSql(tinfo.id) + "'", MainWindow.SQLConnectionClass).FirstOrDefault();
-                    var xmlRoot = XDocument.Parse(xmlData.xml).Root;
+                    // A table id with no entity row, or with configuration that does not parse,
+                    // is skipped so the other tables still load.
+                    XElement xmlRoot;
+                    try
+                    {
+                        var xmlData = SQLUsage.GetDatabase("SELECT * FROM Entities where id like '" + escapeSql(tinfo.id) + "'", MainWindow.SQLConnectionClass).FirstOrDefault();
+                        xmlRoot = XDocument.Parse(xmlData.xml).Root;
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine("loadTables:" + ex.Message + "\r" + ex.StackTrace);
+                        continue;
+                    }
 
                     try
                     {
