@@ -207,9 +207,16 @@ namespace OrderCheck.Windows.Departments.GUI
                     dr["Время"] = item.normal;
                     dr["Время пик"] = item.peak;
 
-                    // If the section lookup throws, the whole row is skipped, because the
-                    // exception goes to the catch around the row.
-                    dr["Где готовить"] = GetSectionName(hash.Value);
+                    // If the section lookup throws, the error is logged and the cell is left
+                    // empty, so the row is still added.
+                    try
+                    {
+                        dr["Где готовить"] = GetSectionName(hash.Value);
+                    }
+                    catch (Exception s)
+                    {
+                        Console.WriteLine(s.Message + "\r" + s.StackTrace);
+                    }
                     dr["Дополнительное отделение"] = hashadditional;
 
                     dr["Секция фискального регистратора"] = fisqal.Value;
@@ -520,8 +527,16 @@ namespace OrderCheck.Windows.Departments.GUI
                     dr["Время"] = item.normal;
                     dr["Время пик"] = item.peak;
 
-                    // An exception here drops the whole row, including its agent cell.
-                    dr["Где готовить"] = GetSectionName(hash.Value);
+                    // If the section lookup throws, the error is logged and the cell is left
+                    // empty, so the row is still added with its agent cell.
+                    try
+                    {
+                        dr["Где готовить"] = GetSectionName(hash.Value);
+                    }
+                    catch (Exception s)
+                    {
+                        Console.WriteLine(s.Message + "\r" + s.StackTrace);
+                    }
                     dr["Дополнительное отделение"] = hashadditional;
 
 
@@ -713,8 +728,7 @@ namespace OrderCheck.Windows.Departments.GUI
 
         /// <summary>
         /// Loads every cooking place type with normal and peak times and the committent name. A
-        /// type without cookingTime throws, caught by the outer catch, and loading stops with the
-        /// list read so far.
+        /// type without cookingTime, or without one of its times, gets "" for that time.
         /// </summary>
         public static List<cookingPlaceType> GetCookingPlaces()
         {
@@ -732,8 +746,8 @@ namespace OrderCheck.Windows.Departments.GUI
 
                     string name = Res.braratroNames.getName(x.Root.Elements("name").FirstOrDefault().Value.ToString());
                     XElement cookingTimeXML = x.Root.Element("cookingTime");
-                    string normal = cookingTimeXML.Element("normal").Value.ToString();
-                    string peak = cookingTimeXML.Element("peak").Value.ToString();
+                    string normal = cookingTimeXML != null && cookingTimeXML.Element("normal") != null ? cookingTimeXML.Element("normal").Value.ToString() : "";
+                    string peak = cookingTimeXML != null && cookingTimeXML.Element("peak") != null ? cookingTimeXML.Element("peak").Value.ToString() : "";
 
                     string committentId = "";
                     string committent = "";
