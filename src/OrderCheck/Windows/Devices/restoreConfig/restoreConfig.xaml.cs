@@ -228,16 +228,15 @@ namespace OrderCheck.Windows.Devices.restoreConfig
             try
             {
                 // Filtering starts only at four or more characters. Any property still null on a
-                // terminal makes ToUpper throw, and the empty catch then leaves the grid as it
-                // was.
+                // terminal is matched as empty text.
                 if (searchBox.Text.Length > 3)
                 {
-                    terminalsGrid.ItemsSource = list.Where(x => x.agentId.ToUpper().Contains(searchBox.Text.ToUpper()) ||
-                    x.computerName.ToUpper().Contains(searchBox.Text.ToUpper()) ||
-                        x.friendlyName.ToUpper().Contains(searchBox.Text.ToUpper()) ||
-                        x.name.ToUpper().Contains(searchBox.Text.ToUpper()) ||
-                         x.terminalId.ToUpper().Contains(searchBox.Text.ToUpper()) ||
-                           x.computerName.ToUpper().Contains(searchBox.Text.ToUpper()));
+                    terminalsGrid.ItemsSource = list.Where(x => (x.agentId ?? "").ToUpper().Contains(searchBox.Text.ToUpper()) ||
+                    (x.computerName ?? "").ToUpper().Contains(searchBox.Text.ToUpper()) ||
+                        (x.friendlyName ?? "").ToUpper().Contains(searchBox.Text.ToUpper()) ||
+                        (x.name ?? "").ToUpper().Contains(searchBox.Text.ToUpper()) ||
+                         (x.terminalId ?? "").ToUpper().Contains(searchBox.Text.ToUpper()) ||
+                           (x.computerName ?? "").ToUpper().Contains(searchBox.Text.ToUpper())).ToList();
                     search = true;
                 }
                 else if (searchBox.Text.Length <= 3)
