@@ -256,10 +256,9 @@ namespace OrderCheck.Windows.EventsViewer
         {
             var viewVisualizer = new OrderDetailsView();
             
-            // This looks at every loaded day and takes the first file named transactions.db or
+            // This looks at the selected day and takes the first file named transactions.db or
             // .sdf, either on disk or inside a zip.
-            var transactionFile = _allSessions?
-                .SelectMany(s => s.TransactionFiles)
+            var transactionFile = _currentSession?.TransactionFiles?
                 .FirstOrDefault(f => 
                     f.FullPath.ToLower().EndsWith("transactions.db") || 
                     f.FullPath.ToLower().EndsWith("transactions.sdf") ||
