@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlServerCe;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -152,10 +153,10 @@ namespace OrderCheck.Windows.EventsViewer.LogViewerApp
 
         private DateTime? ParseDateRobust(string fileName)
         {
-            // TryParse uses the current culture, so "03.04.2024" can read as either 3 April or 4
-            // March depending on the machine. Only the first dd.dd.dddd match counts.
+            // The date is always read as day.month.year, whatever the machine's culture. Only the
+            // first dd.dd.dddd match counts.
             var dateMatch = Regex.Match(fileName, @"(\d{2})\.(\d{2})\.(\d{4})");
-            if (dateMatch.Success && DateTime.TryParse($"{dateMatch.Groups[1].Value}.{dateMatch.Groups[2].Value}.{dateMatch.Groups[3].Value}", out DateTime res))
+            if (dateMatch.Success && DateTime.TryParseExact($"{dateMatch.Groups[1].Value}.{dateMatch.Groups[2].Value}.{dateMatch.Groups[3].Value}", "dd.MM.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime res))
                 return res.Date;
             return null;
         }
