@@ -88,6 +88,7 @@ namespace OrderCheck.Windows.EventsViewer
         {
             // Progress runs from 0 to the number of day sessions, one step per day whatever its
             // file count.
+            StartSearchBtn.IsEnabled = false;
             SearchProgress.Maximum = _sessionsToSearch.Count;
             SearchProgress.Value = 0;
             int totalFound = 0;
@@ -147,6 +148,7 @@ namespace OrderCheck.Windows.EventsViewer
 
             StatusText.Foreground = System.Windows.Media.Brushes.Green;
             StatusText.FontWeight = FontWeights.Bold;
+            StartSearchBtn.IsEnabled = true;
         }
 
         private int SearchInEvents(LogManager manager, DbFileSource source, string uid)
