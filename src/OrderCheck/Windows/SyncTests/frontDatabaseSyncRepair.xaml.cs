@@ -106,7 +106,7 @@ namespace OrderCheck.Windows.SyncTests
 
         public string secondPathString { get; set; }
 
-        private void run_Click(object sender, RoutedEventArgs e)
+        private async void run_Click(object sender, RoutedEventArgs e)
         {
             bool deleteBeforeSyncDatabase = (bool)deleteBeforeSync.IsChecked;
 
@@ -142,7 +142,7 @@ namespace OrderCheck.Windows.SyncTests
             {
                 if (secondSqlCe)
                 {
-                    Task.Run(() =>
+                    await Task.Run(() =>
                     {
                         logs.Write("Синхронизация SQLCe запущена.");
                         DatabaseSyncer sync = new DatabaseSyncer();
@@ -152,7 +152,7 @@ namespace OrderCheck.Windows.SyncTests
                 }
                 else
                 {
-                    Task.Run(() =>
+                    await Task.Run(() =>
                     {
                         logs.Write("Синхронизация SQLite запущена.");
                         SQLiteSyncer sync = new SQLiteSyncer();
