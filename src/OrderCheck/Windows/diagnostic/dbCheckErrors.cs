@@ -844,6 +844,14 @@ namespace OrderCheck.Windows.diagnostic
                             else
                             {
                                 logs.Write($".dump cannot fix database.", "");
+                                try
+                                {
+                                    MainWindow.SQLConnectionClass = Methods.mainPageMethods.helpers.CheckConnection(dbPath);
+                                }
+                                catch (Exception ex)
+                                {
+                                    logs.Write("SQLConnectionClass reconnection failed:" + ex.Message, "");
+                                }
                             }
                         }
                         else
@@ -939,10 +947,10 @@ namespace OrderCheck.Windows.diagnostic
                                 var _type = rowUpload[2].ToString();
                                 var _xml = rowUpload[4].ToString();
 
-                                SQLUsage.RunRawAndReturn($"DELETE From UploadQueue WHERE id = '{_id.Replace("'", "''")}';", MainWindow.SQLConnectionClass);
-
                                 File.WriteAllText($@"{UQbak}bak_{_id}" + DateTime.Now.ToString("_yyyyMMddHH_mmss") + ".xml",
                                     $"id:{_id}\rtype:{_type}\rxml:{_xml}");
+
+                                SQLUsage.RunRawAndReturn($"DELETE From UploadQueue WHERE id = '{_id.Replace("'", "''")}';", MainWindow.SQLConnectionClass);
 
                                 deleteList = deleteList + (String.IsNullOrEmpty(deleteList) ? "" : "\r") + _id;
 
@@ -986,10 +994,10 @@ namespace OrderCheck.Windows.diagnostic
                                 var _type = rowUpload[1].ToString();
                                 var _xml = rowUpload[2].ToString();
 
-                                SQLUsage.RunRawAndReturn($"DELETE From FrontEntities WHERE id = '{_id.Replace("'", "''")}';", MainWindow.SQLConnectionClass);
-
                                 File.WriteAllText($@"{FEbak}bak_{_id}" + DateTime.Now.ToString("_yyyyMMddHH_mmss") + ".xml",
                                     $"id:{_id}\rtype:{_type}\rxml:{_xml}");
+
+                                SQLUsage.RunRawAndReturn($"DELETE From FrontEntities WHERE id = '{_id.Replace("'", "''")}';", MainWindow.SQLConnectionClass);
 
                                 deleteList = deleteList + (String.IsNullOrEmpty(deleteList) ? "" : "\r") + _id;
 
@@ -1033,10 +1041,10 @@ namespace OrderCheck.Windows.diagnostic
                                 var _type = rowUpload[1].ToString();
                                 var _xml = rowUpload[2].ToString();
 
-                                SQLUsage.RunRawAndReturn($"DELETE From Entities WHERE id = '{_id.Replace("'", "''")}';", MainWindow.SQLConnectionClass);
-
                                 File.WriteAllText($@"{Ebak}bak_{_id}" + DateTime.Now.ToString("_yyyyMMddHH_mmss") + ".xml",
                                     $"id:{_id}\rtype:{_type}\rxml:{_xml}");
+
+                                SQLUsage.RunRawAndReturn($"DELETE From Entities WHERE id = '{_id.Replace("'", "''")}';", MainWindow.SQLConnectionClass);
 
                                 deleteList = deleteList + (String.IsNullOrEmpty(deleteList) ? "" : "\r") + _id;
 
