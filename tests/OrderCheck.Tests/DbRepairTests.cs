@@ -42,11 +42,14 @@ namespace OrderCheck.Tests
                 db.Run("INSERT INTO FrontEntities VALUES ('o1', @p0, '<r><sessionId>s</sessionId><status>NEW</status><items><i eid=\"AAA\"/></items></r>')", Order);
                 db.Run("INSERT INTO FrontEntities VALUES ('o2', @p0, '<r><sessionId>s</sessionId><status>BILL</status><items><i eid=\"aaa\"/><i eid=\"bbb\"/></items></r>')", Order);
                 db.Run("INSERT INTO FrontEntities VALUES ('o3', @p0, '<r><sessionId>s</sessionId><status>CLOSED</status><items><i eid=\"bbb\"/></items></r>')", Order);
+                db.Run("INSERT INTO FrontEntities VALUES ('o4', @p0, '<r><sessionId>s</sessionId><status>NEW</status><items><i eid=\"ccc\"/><i eid=\"ccc\"/></items></r>')", Order);
                 db.Run("INSERT INTO FrontEntities VALUES ('k1', @p0, '<r><item>aaa</item></r>')", Kitchen);
+                db.Run("INSERT INTO FrontEntities VALUES ('k2', @p0, '<r><item>ccc</item></r>')", Kitchen);
                 var connection = db.Open();
 
                 Assert.Equal(1, dbFixKitchenDublicates.FixDuplicateOrderItems(connection.dbConnection));
                 Assert.Null(SQLUsage.RunAndReturn("SELECT Id FROM FrontEntities WHERE Id = 'k1'", connection));
+                Assert.Equal("k2", SQLUsage.RunAndReturn("SELECT Id FROM FrontEntities WHERE Id = 'k2'", connection));
                 string changed = SQLUsage.RunAndReturn("SELECT Xml FROM FrontEntities WHERE Id = 'o2'", connection);
                 string renewed = XElement.Parse(changed).Descendants("i").First().Attribute("eid").Value;
                 Assert.NotEqual("aaa", renewed.ToLower());

@@ -72,12 +72,11 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts
                         }
                     }
 
-                    // An item id repeated inside a single order also forms a group here. After the
-                    // Distinct below that group has one order, so nothing is rewritten for it, but
-                    // its kitchen orders are still deleted.
+                    // An item id repeated only inside a single order does not form a group here,
+                    // so neither that order nor its kitchen orders are touched.
                     var duplicateGroups = activeOrders
                         .GroupBy(x => x.itemIdString)
-                        .Where(g => g.Count() > 1)
+                        .Where(g => g.Select(x => x.orderId).Distinct().Count() > 1)
                         .ToList();
 
                     foreach (var group in duplicateGroups)
