@@ -61,11 +61,11 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                 XmlDocument xm = new XmlDocument();
                 xm.LoadXml(item.getXml());
                 // Only children of the document element are inspected, so a waiter nested deeper
-                // is not found and a second one gets added. Any non-element node at either level
-                // makes the XmlElement cast throw.
-                foreach (XmlElement node in xm)
+                // is not found and a second one gets added. Non-element nodes at either level
+                // never match the name and are passed over.
+                foreach (XmlNode node in xm)
                 {
-                    foreach (XmlElement el in node)
+                    foreach (XmlNode el in node)
                     {
                         if (el.Name == "waiter")
                         {
