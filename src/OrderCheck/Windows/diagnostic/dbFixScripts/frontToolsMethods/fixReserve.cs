@@ -405,7 +405,7 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                             cmd.Parameters.Add(addParameter(cmd, "@Duration", re.getDuration(), newConnection, "Duration", "Reserves"));
                         else
                             cmd.Parameters.Add(addParameter(cmd, "@Duration", DBNull.Value, newConnection, "Duration", "Reserves"));
-                        cmd.Parameters.Add(addParameter(cmd, "@Comment", re.getComment(), newConnection, "Comment", "Reserves"));
+                        cmd.Parameters.Add(addParameter(cmd, "@Comment", re.getComment() != "" ? (object)re.getComment() : DBNull.Value, newConnection, "Comment", "Reserves"));
                         cmd.Parameters.Add(addParameter(cmd, "@ShouldRemind", re.getShouldRemind(), newConnection, "ShouldRemind", "Reserves"));
                         if (re.getCreatedByUserId() != "")
                             cmd.Parameters.Add(addParameter(cmd, "@CreatedByUserId", re.getCreatedByUserId(), newConnection, "CreatedByUserId", "Reserves"));
@@ -424,11 +424,11 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                             cmd.Parameters.Add(addParameter(cmd, "@GuestGoOut", re.getGuestGoOut(), newConnection, "GuestGoOut", "Reserves"));
                         else
                             cmd.Parameters.Add(addParameter(cmd, "@GuestGoOut", DBNull.Value, newConnection, "GuestGoOut", "Reserves"));
-                        cmd.Parameters.Add(addParameter(cmd, "@Status", re.getStatus(), newConnection, "Status", "Reserves"));
-                        cmd.Parameters.Add(addParameter(cmd, "@CancelCause", re.getCancelCause(), newConnection, "CancelCause", "Reserves"));
+                        cmd.Parameters.Add(addParameter(cmd, "@Status", re.getStatus() != "" ? (object)re.getStatus() : DBNull.Value, newConnection, "Status", "Reserves"));
+                        cmd.Parameters.Add(addParameter(cmd, "@CancelCause", re.getCancelCause() != "" ? (object)re.getCancelCause() : DBNull.Value, newConnection, "CancelCause", "Reserves"));
                         cmd.Parameters.Add(addParameter(cmd, "@OrderId", re.getOrderId(), newConnection, "OrderId", "Reserves"));
-                        cmd.Parameters.Add(addParameter(cmd, "@ExternalId", re.getExternalId(), newConnection, "ExternalId", "Reserves"));
-                        cmd.Parameters.Add(addParameter(cmd, "@Number", re.getNumber(), newConnection, "Number", "Reserves"));
+                        cmd.Parameters.Add(addParameter(cmd, "@ExternalId", re.getExternalId() != "" ? (object)re.getExternalId() : DBNull.Value, newConnection, "ExternalId", "Reserves"));
+                        cmd.Parameters.Add(addParameter(cmd, "@Number", re.getNumber() != "" ? (object)re.getNumber() : DBNull.Value, newConnection, "Number", "Reserves"));
                         cmd.Parameters.Add(addParameter(cmd, "@IsBanquet", re.getIsBanquet(), newConnection, "IsBanquet", "Reserves"));
                         if (re.getCustomerId() != "")
                             cmd.Parameters.Add(addParameter(cmd, "@CustomerId", re.getCustomerId(), newConnection, "CustomerId", "Reserves"));
