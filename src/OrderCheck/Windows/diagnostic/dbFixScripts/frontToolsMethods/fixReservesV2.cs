@@ -63,9 +63,8 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                                     {
                                         string xmlContent = feReader["Xml"].ToString();
 
-                                        // The first element named reserveId or id, in any case, is
-                                        // compared as text, so an earlier id element can cause a
-                                        // skip.
+                                        // The first element named reserveId, or else the first
+                                        // named id, in any case, is compared as text.
                                         if (!IsXmlReserveIdValid(xmlContent, currentReserveId))
                                         {
                                             logs.Write($"Внимание: В Reserve {currentReserveId} orderId не совпадает с <reserveId> в XML. Пропускаем.", "");
@@ -174,8 +173,9 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
 
                 XDocument doc = XDocument.Parse(xml);
                 var element = doc.Descendants()
-                    .FirstOrDefault(x => x.Name.LocalName.Equals("reserveId", StringComparison.OrdinalIgnoreCase) ||
-                                          x.Name.LocalName.Equals("id", StringComparison.OrdinalIgnoreCase));
+                    .FirstOrDefault(x => x.Name.LocalName.Equals("reserveId", StringComparison.OrdinalIgnoreCase)) ??
+                    doc.Descendants()
+                    .FirstOrDefault(x => x.Name.LocalName.Equals("id", StringComparison.OrdinalIgnoreCase));
 
                 if (element != null)
                 {
