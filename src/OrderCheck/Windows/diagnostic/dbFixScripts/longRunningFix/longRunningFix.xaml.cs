@@ -69,10 +69,10 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.longRunningFix
                     }
                     else
                     {
-                        // Only the GUID is quote-escaped. The xml is inserted as it stands, so a
-                        // single quote in it breaks the generated statement. The script is only
-                        // displayed and logged, never run.
-                        string result2 = "INSERT INTO [FrontEntities] ([Id],[Type],[Xml]) VALUES ('" + guidId.Replace("'", "''").ToUpper() + "','Resto.CashServer.Data.LongRunningOperations.LongRunningOperation','" + xmlResult + "');";
+                        // The GUID and the xml are quote-escaped, so a single quote keeps the
+                        // generated statement intact. The script is only displayed and logged,
+                        // never run.
+                        string result2 = "INSERT INTO [FrontEntities] ([Id],[Type],[Xml]) VALUES ('" + guidId.Replace("'", "''").ToUpper() + "','Resto.CashServer.Data.LongRunningOperations.LongRunningOperation','" + xmlResult.Replace("'", "''") + "');";
                         longRunningResult.Text = result2;
                         logs.Write(result2);
                     }
