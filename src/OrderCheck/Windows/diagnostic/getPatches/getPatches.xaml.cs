@@ -102,7 +102,8 @@ namespace OrderCheck.Windows.diagnostic.getPatches
                         {
                             try
                             {
-                                _process.CloseMainWindow();
+                                if (!_process.CloseMainWindow()) throw new InvalidOperationException();
+                                _process.WaitForExit();
                                 MainWindow.msgBox("Приложение остановлено" + "\r\r" + "App closed");
                                 return true;
                             }
@@ -130,6 +131,8 @@ namespace OrderCheck.Windows.diagnostic.getPatches
 
         private async void install_Click(object sender, RoutedEventArgs e)
         {
+            try
+            {
                 string patchUrl = "";
                 string fileName = "braratroFront.Net.exe"; // Имя файла
                 string braratroLocation = OrderCheck.Methods.config.frontPath;
@@ -170,6 +173,11 @@ namespace OrderCheck.Windows.diagnostic.getPatches
                         logs.Write(string.Format("Критическая ошибка: {0} {1} ", ex.Message, ex.InnerException));
                     }
                 }
+            }
+            catch (Exception ex)
+            {
+                logs.Write(ex.Message + "\r" + ex.StackTrace);
+            }
         }
 
         private void logsWrite(string text)
