@@ -19,7 +19,7 @@ namespace OrderCheck.Windows.orders
 
                 try
                 {
-                    string selectCommandText = "SELECT * FROM " + tableName + " WHERE " + searchColumn + " LIKE @searchParam";
+                    string selectCommandText = "SELECT * FROM " + tableName + " WHERE " + searchColumn + " = @searchParam";
                     using (var command = connection.CreateCommand())
                     {
                         command.Transaction = transaction;
@@ -27,7 +27,7 @@ namespace OrderCheck.Windows.orders
 
                         var parameter = command.CreateParameter();
                         parameter.ParameterName = "@searchParam";
-                        parameter.Value = "%" + searchId + "%";
+                        parameter.Value = searchId;
                         command.Parameters.Add(parameter);
 
 
@@ -41,7 +41,7 @@ namespace OrderCheck.Windows.orders
                     }
 
 
-                    string deleteCommandText = "DELETE FROM " + tableName + " WHERE " + searchColumn + " LIKE @searchParam";
+                    string deleteCommandText = "DELETE FROM " + tableName + " WHERE " + searchColumn + " = @searchParam";
                     using (var command = connection.CreateCommand())
                     {
                         command.Transaction = transaction;
@@ -49,7 +49,7 @@ namespace OrderCheck.Windows.orders
 
                         var parameter = command.CreateParameter();
                         parameter.ParameterName = "@searchParam";
-                        parameter.Value = "%" + searchId + "%";
+                        parameter.Value = searchId;
                         command.Parameters.Add(parameter);
 
                         command.ExecuteNonQuery();
@@ -78,7 +78,7 @@ namespace OrderCheck.Windows.orders
 
                 try
                 {
-                    string selectCommandText = "SELECT * FROM " + tableName + " WHERE ReserveId IN (SELECT id FROM Reserves WHERE OrderId LIKE @searchParam)";
+                    string selectCommandText = "SELECT * FROM " + tableName + " WHERE ReserveId IN (SELECT id FROM Reserves WHERE OrderId = @searchParam)";
                     using (var command = connection.CreateCommand())
                     {
                         command.Transaction = transaction;
@@ -86,7 +86,7 @@ namespace OrderCheck.Windows.orders
 
                         var parameter = command.CreateParameter();
                         parameter.ParameterName = "@searchParam";
-                        parameter.Value = "%" + searchId + "%";
+                        parameter.Value = searchId;
                         command.Parameters.Add(parameter);
 
 
@@ -100,7 +100,7 @@ namespace OrderCheck.Windows.orders
                     }
 
 
-                    string deleteCommandText = "DELETE FROM " + tableName + " WHERE ReserveId IN (SELECT id FROM Reserves WHERE OrderId LIKE @searchParam)";
+                    string deleteCommandText = "DELETE FROM " + tableName + " WHERE ReserveId IN (SELECT id FROM Reserves WHERE OrderId = @searchParam)";
                     using (var command = connection.CreateCommand())
                     {
                         command.Transaction = transaction;
@@ -108,7 +108,7 @@ namespace OrderCheck.Windows.orders
 
                         var parameter = command.CreateParameter();
                         parameter.ParameterName = "@searchParam";
-                        parameter.Value = "%" + searchId + "%";
+                        parameter.Value = searchId;
                         command.Parameters.Add(parameter);
 
                         command.ExecuteNonQuery();
