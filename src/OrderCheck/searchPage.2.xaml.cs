@@ -108,9 +108,9 @@ namespace OrderCheck
                 try
                 {
                     int tabnum = 1;
-                    // Splitting on every ';' also splits semicolons inside string literals or
-                    // comments, and each piece runs as its own query.
-                    var queries = inputTxt.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                    // Splitting on ';' skips semicolons inside string literals, quoted
+                    // identifiers and comments, and each piece runs as its own query.
+                    var queries = SqlSyntaxValidator.SplitSqlStatements(inputTxt);
 
                     foreach (string querytxt in queries)
                     {

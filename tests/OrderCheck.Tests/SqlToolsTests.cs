@@ -42,6 +42,7 @@ namespace OrderCheck.Tests
                 Assert.Equal(sql.IndexOf("SELEC "), error.StartOffset);
                 Assert.Equal(5, error.Length);
                 Assert.Empty(SqlSyntaxValidator.ValidateAsync("SELECT Id FROM Users; UPDATE Users SET Id = 1", connection, false).Result);
+                Assert.Empty(SqlSyntaxValidator.ValidateAsync("UPDATE Users SET NameValue = 'a;b' WHERE Id = 'u1'; SELECT Id FROM Users -- x;y", connection, false).Result);
             }
         }
 

@@ -21,8 +21,9 @@ namespace OrderCheck
     public static class SqlSyntaxValidator
     {
         /// <summary>
-        /// Each statement between ';' is compiled on its own: SQL CE prepares it, SQLite compiles it
-        /// under EXPLAIN. GO lines are blanked, as the runner drops them. Offsets are in sql.
+        /// Each statement between the semicolons that SplitSqlStatements finds is compiled on its
+        /// own: SQL CE prepares it, SQLite compiles it under EXPLAIN. GO lines are blanked, as the
+        /// runner drops them. Offsets are in sql.
         /// </summary>
         public static async Task<List<SqlSyntaxError>> ValidateAsync(string sql, IDbConnection connection, bool sqlCe)
         {
@@ -30,7 +31,7 @@ namespace OrderCheck
             sql = Regex.Replace(sql ?? "", @"(?im)^\s*GO\s*$", m => new string(' ', m.Length));
             if (connection.State != ConnectionState.Open) connection.Open();
             int start = 0;
-            foreach (string part in sql.Split(';'))
+            foreach (string part in SplitSqlStatements(sql))
             {
                 string statement = part.Trim();
                 if (statement.Length > 0)
@@ -54,6 +55,53 @@ namespace OrderCheck
                 start += part.Length + 1;
             }
             return errors;
+        }
+
+        /// <summary>
+        /// The text between the semicolons that stand outside string literals, quoted identifiers and
+        /// comments; empty pieces are kept, so the pieces joined with ';' give the text back.
+        /// </summary>
+        public static string[] SplitSqlStatements(string sql)
+        {
+            var parts = new List<string>();
+            var current = new System.Text.StringBuilder();
+            int i = 0;
+            while (i < sql.Length)
+            {
+                char c = sql[i];
+                int end;
+                if (c == '\'' || c == '"' || c == '[')
+                {
+                    char close = c == '[' ? ']' : c;
+                    end = sql.IndexOf(close, i + 1);
+                    end = end < 0 ? sql.Length : end + 1;
+                }
+                else if (c == '-' && i + 1 < sql.Length && sql[i + 1] == '-')
+                {
+                    end = sql.IndexOf('\n', i + 2);
+                    end = end < 0 ? sql.Length : end;
+                }
+                else if (c == '/' && i + 1 < sql.Length && sql[i + 1] == '*')
+                {
+                    end = sql.IndexOf("*/", i + 2, StringComparison.Ordinal);
+                    end = end < 0 ? sql.Length : end + 2;
+                }
+                else if (c == ';')
+                {
+                    parts.Add(current.ToString());
+                    current.Clear();
+                    i++;
+                    continue;
+                }
+                else
+                {
+                    end = i + 1;
+                }
+                current.Append(sql, i, end - i);
+                i = end;
+            }
+            parts.Add(current.ToString());
+            return parts.ToArray();
         }
 
         /// <summary>
