@@ -45,14 +45,12 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts
                         {
                             while (reader.Read())
                             {
-                                // Column 2 is the xml, even though the variable name says
-                                // otherwise.
                                 string orderId = reader.GetValue(0).ToString();
-                                string entityType = reader.GetString(2);
+                                string orderXml = reader.GetString(2);
 
                                 try
                                 {
-                                    XDocument doc = XDocument.Parse(entityType);
+                                    XDocument doc = XDocument.Parse(orderXml);
                                     foreach (var el in doc.Descendants().Where(e => e.Name.LocalName == "i" || e.Name.LocalName == "item"))
                                     {
                                         // eid takes precedence over id. Ids are lower-cased so
