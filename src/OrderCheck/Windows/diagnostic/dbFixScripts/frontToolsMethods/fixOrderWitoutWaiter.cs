@@ -57,7 +57,7 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
             foreach (EntityFront item in list)
             {
                 // Check order
-                bool reserveIdTrue = false;
+                bool waiterFound = false;
                 XmlDocument xm = new XmlDocument();
                 xm.LoadXml(item.getXml());
                 // Only children of the document element are inspected, so a waiter nested deeper
@@ -69,11 +69,11 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                     {
                         if (el.Name == "waiter")
                         {
-                            reserveIdTrue = true;
+                            waiterFound = true;
                         }
                     }
                 }
-                if (!reserveIdTrue)
+                if (!waiterFound)
                 {
                     var element = xm.CreateElement("waiter");
                     // Assigned as InnerXml, so the user id is parsed as markup rather than escaped
