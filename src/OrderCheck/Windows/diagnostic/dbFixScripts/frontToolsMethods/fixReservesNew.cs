@@ -34,10 +34,8 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                 try { oldConn.Open(); newConn.Open(); } catch { }
 
                 string cafeQuery = @"SELECT [Id] FROM [Entities] where [type] = 'Resto.CashServer.Data.CafeSetup'";
-                // The variable names are swapped, but only equality is tested, so the check is
-                // unaffected.
-                string oldCheck = SQLUsage.getText(cafeQuery, newConnection);
-                string newCheck = SQLUsage.getText(cafeQuery, oldConnection);
+                string oldCheck = SQLUsage.getText(cafeQuery, oldConnection);
+                string newCheck = SQLUsage.getText(cafeQuery, newConnection);
 
                 if (oldCheck != newCheck)
                 {
