@@ -45,6 +45,15 @@ namespace OrderCheck.Methods
                     Directory.CreateDirectory(appDataPath);
                 }
 
+                // ProgramW6432 gives the 64-bit Program Files folder even when the process
+                // runs as 32-bit; on a 32-bit Windows it may stay unexpanded and fail the
+                // File.Exists checks.
+                string programFiles = Environment.ExpandEnvironmentVariables("%ProgramW6432%");
+                string programFilesX86 = Environment.ExpandEnvironmentVariables("%ProgramFiles(x86)%");
+
+                string braratroPath = "\\braratro\\braratroRMS\\Front.Net\\";
+                string braratroExe = "braratroFront.Net.exe";
+
                 if (File.Exists(configFilePath))
                 {
                     string configFile = File.ReadAllText(configFilePath);
@@ -69,16 +78,7 @@ namespace OrderCheck.Methods
                         VM._dataContext.lang = language.EN_us.lang();
                         saveConig();
                     }
-                    
 
-                    // ProgramW6432 gives the 64-bit Program Files folder even when the process
-                    // runs as 32-bit; on a 32-bit Windows it may stay unexpanded and fail the
-                    // File.Exists checks.
-                    string programFiles = Environment.ExpandEnvironmentVariables("%ProgramW6432%");
-                    string programFilesX86 = Environment.ExpandEnvironmentVariables("%ProgramFiles(x86)%");
-                    
-                    string braratroPath = "\\braratro\\braratroRMS\\Front.Net\\";
-                    string braratroExe = "braratroFront.Net.exe";
                     try
                     {
                         // The front path is detected only when none is stored; a stored path is
@@ -126,10 +126,7 @@ namespace OrderCheck.Methods
                 {
                     chosenLang = "en";
                     VM._dataContext.lang = language.EN_us.lang();
-                    string programFiles = Environment.ExpandEnvironmentVariables("%ProgramW6432%");
-                    string programFilesX86 = Environment.ExpandEnvironmentVariables("%ProgramFiles(x86)%");
-                    string braratroPath = "\\braratro\\braratroRMS\\Front.Net\\";
-                    frontPath = getLocation(programFiles, programFilesX86, braratroPath, "braratroFront.Net.exe") ?? programFiles + braratroPath;
+                    frontPath = getLocation(programFiles, programFilesX86, braratroPath, braratroExe) ?? programFiles + braratroPath;
                     uid = metric.GetMachineGuid();
                     saveConig();
                 }
