@@ -746,8 +746,8 @@ namespace OrderCheck.Windows.Departments.GUI
 
                     string name = Res.braratroNames.getName(x.Root.Elements("name").FirstOrDefault().Value.ToString());
                     XElement cookingTimeXML = x.Root.Element("cookingTime");
-                    string normal = cookingTimeXML != null && cookingTimeXML.Element("normal") != null ? cookingTimeXML.Element("normal").Value.ToString() : "";
-                    string peak = cookingTimeXML != null && cookingTimeXML.Element("peak") != null ? cookingTimeXML.Element("peak").Value.ToString() : "";
+                    string normal = (string)cookingTimeXML?.Element("normal") ?? "";
+                    string peak = (string)cookingTimeXML?.Element("peak") ?? "";
 
                     string committentId = "";
                     string committent = "";
