@@ -109,10 +109,9 @@ namespace OrderCheck.Windows.Departments.GUI
                 // list stands in for each missing one.
                 terminalsGrid.ItemsSource = (terminalSettingsListBill ?? new List<terminalInfo>()).Concat(terminalSettingsListReserve ?? new List<terminalInfo>());
 
-                // The grid shows xslt templates first, then razor ones. If no
-                // chequeTemplatesSettings element exists, both lists stay null and this line
-                // throws.
-                templatesGrid.ItemsSource = templatesListxslt.Concat(templatesListRazor);
+                // The grid shows xslt templates first, then razor ones. Both lists are set only
+                // by GetTemplates, so an empty list stands in for each missing one.
+                templatesGrid.ItemsSource = (templatesListxslt ?? new List<templatesInfo>()).Concat(templatesListRazor ?? new List<templatesInfo>());
                 // xmlEnable is static, so every instance of this page shares one toggle state.
                 // Each constructor resets it to the GUI view.
                 xmlEnable = true;
@@ -510,8 +509,8 @@ namespace OrderCheck.Windows.Departments.GUI
                 // only logged.
                 terminalInfo terminal = (terminalInfo)terminalsGrid.SelectedItem;
                 // DisplayIndex follows the column order on screen. Index 1 is the terminal name
-                // column and index 3 is the printer name column, so a double-click on any other
-                // column opens the dialog with an empty guid and name.
+                // column and index 3 is the printer name column; a double-click on any other
+                // column has no guid and does nothing.
                 int cellPos = terminalsGrid.CurrentCell.Column.DisplayIndex;
                 string guid = "";
                 string name = "";
@@ -526,6 +525,8 @@ namespace OrderCheck.Windows.Departments.GUI
                     name = terminal.printerName; 
                 }
 
+                if (string.IsNullOrEmpty(guid))
+                    return;
                 //Open xml
                 try
                 {
