@@ -151,10 +151,9 @@ namespace OrderCheck.Windows.Departments.GUI
                 {
                     Console.WriteLine(e.Message + "\r" + e.StackTrace);
                 }
-                // If allowFiscalGroupOverride is missing, FirstOrDefault returns null and .Value
-                // throws. The outer catch then skips the whole cooking tab, leaving both grids
-                // empty. ToUpper makes the mode comparison below case-insensitive.
-                string allowFiscalGroupOverride = doc.Root.Elements("allowFiscalGroupOverride").FirstOrDefault().Value.ToString().ToUpper();
+                // A missing allowFiscalGroupOverride is read as "", which the final else below
+                // gives the default map. ToUpper makes the mode comparison case-insensitive.
+                string allowFiscalGroupOverride = ((string)doc.Root.Elements("allowFiscalGroupOverride").FirstOrDefault() ?? "").ToUpper();
 
                 Dictionary<string, string> element1List = new Dictionary<string, string>();
                 Dictionary<string, string> element2List = new Dictionary<string, string>();
@@ -798,11 +797,12 @@ namespace OrderCheck.Windows.Departments.GUI
                 {
                     string useTerminal = doc.Root.Elements("useTerminalMenu").FirstOrDefault().Value.ToString();
 
-                    // An empty value selects the other radio button. A true or false value sets
-                    // only useTerminalMenuBox, and the group name keeps the pair exclusive.
+                    // true checks useTerminalMenuBox; false or an empty value checks the other
+                    // radio button.
                     if (!string.IsNullOrEmpty(useTerminal))
                     {
                         useTerminalMenuBox.IsChecked = bool.Parse(useTerminal);
+                        withoutUseTerminalMenuBox.IsChecked = !useTerminalMenuBox.IsChecked;
                     }
                     else
                     {
@@ -1197,10 +1197,10 @@ namespace OrderCheck.Windows.Departments.GUI
                 if (value != null)
                 {
                     // id is the cash register entity id from the second lookup in GetFiscals. It
-                    // is empty, not null, when that lookup failed.
+                    // is empty, not null, when that lookup failed, and then nothing opens.
                     string valueId = value.id;
 
-                    if (valueId != null)
+                    if (!string.IsNullOrEmpty(valueId))
                     {
                         Devices.CashRegisterGUI cashRegisterGUI = new Devices.CashRegisterGUI(valueId, value.name);
                         cashRegisterGUI.ShowDialog();
@@ -1240,7 +1240,7 @@ namespace OrderCheck.Windows.Departments.GUI
                 {
                     string id = fiscal.id;
 
-                    if (id != null)
+                    if (!string.IsNullOrEmpty(id))
                     {
                         Devices.CashRegisterGUI cashRegisterGUI = new Devices.CashRegisterGUI(id, fiscal.name);
                         cashRegisterGUI.ShowDialog();
@@ -1268,7 +1268,7 @@ namespace OrderCheck.Windows.Departments.GUI
                     // register device.
                     string id = fiscal.agentId;
 
-                    if (id != null)
+                    if (!string.IsNullOrEmpty(id))
                     {
                         Devices.CashRegisterGUI cashRegisterGUI = new Devices.CashRegisterGUI(id, fiscal.agentName);
                         cashRegisterGUI.ShowDialog();
