@@ -586,9 +586,20 @@ namespace OrderCheck.Windows.Departments.GUI
                 // row returned is the one taken.
                 string idCash = source.Value.ToString();
 
-                var cash2 = SQLUsage.GetDatabase(@"SELECT * FROM Entities WHERE id like '%" + idCash.Replace("'", "''") + "%';", MainWindow.SQLConnectionClass).FirstOrDefault();
-
-                var xmldoc = XDocument.Parse(cash2.xml).Root;
+                // A point of sale with no entity row, or with xml that does not parse, is
+                // skipped so the others still load.
+                OrdersDB cash2;
+                XElement xmldoc;
+                try
+                {
+                    cash2 = SQLUsage.GetDatabase(@"SELECT * FROM Entities WHERE id like '%" + idCash.Replace("'", "''") + "%';", MainWindow.SQLConnectionClass).FirstOrDefault();
+                    xmldoc = XDocument.Parse(cash2.xml).Root;
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("GetFisqalsWithPointOfSale:" + ex.Message + "\r" + ex.StackTrace);
+                    continue;
+                }
 
                 pofs.id = cash2.id;
 
