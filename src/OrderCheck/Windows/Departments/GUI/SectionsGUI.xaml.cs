@@ -676,8 +676,8 @@ namespace OrderCheck.Windows.Departments.GUI
                     tables.Add(tinfo);
                 }
 
-                // The numbers are compared as strings, so "10" sorts before "2".
-                var orderedList = tables.OrderBy(i => i.num);
+                // Numeric table numbers sort by value; any that are not numbers follow, as text.
+                var orderedList = tables.OrderBy(i => int.TryParse(i.num, out int n) ? n : int.MaxValue).ThenBy(i => i.num);
                 tablesGrid.ItemsSource = orderedList;
             }
             else
