@@ -272,17 +272,10 @@ namespace OrderCheck
                         }
                     }
                     PriceListsBox.Text += "\r\r";
-
-                    // Sale places are appended once per price list entry, and once in the else
-                    // branch when there are none.
-                    getSales(item.Id);
-
                 }
             }
-            else
-            {
-                getSales(item.Id);
-            }
+            // Sale places are appended once, after the price lists or when there are none.
+            getSales(item.Id);
         }
 
         public void getSales(string dishId)
