@@ -338,8 +338,8 @@ namespace OrderCheck.Windows.Devices.devices
         /// <param name="xmlRaw"> XML-документ модели устройства. </param>
         private void paymentTypeToRegisterIdMappingsFill(XDocument xmlRaw)
         {
-            // Unlike the tax table, a row here is dropped whole if paymentType or registerId is
-            // missing, or if the name lookup throws.
+            // A row here is dropped whole if paymentType or registerId is missing. As in the tax
+            // table, a failed name lookup leaves the name empty and the row stays.
             List<paymentTypeToRegisterIdMappings> settPaymentsAndRegs = new List<paymentTypeToRegisterIdMappings>();
             try
             {
@@ -349,9 +349,8 @@ namespace OrderCheck.Windows.Devices.devices
                     {
                         paymentTypeToRegisterIdMappings PaymentAndReg = new paymentTypeToRegisterIdMappings();
                         string paymentType = elem.Elements("paymentType").FirstOrDefault().Value.ToString();
-                        string paymentTypeName = GetName(paymentType);
                         PaymentAndReg.paymentType = paymentType;
-                        PaymentAndReg.paymentTypeName = paymentTypeName;
+                        try { PaymentAndReg.paymentTypeName = GetName(paymentType); } catch { }
                         PaymentAndReg.registerId = elem.Elements("registerId").FirstOrDefault().Value.ToString();
                         settPaymentsAndRegs.Add(PaymentAndReg);
                     }
@@ -419,16 +418,15 @@ namespace OrderCheck.Windows.Devices.devices
             try
             {
                 ObservableCollection<drawers> drData = new ObservableCollection<drawers>();
-                // Each cashDrawers element yields at most one row, built from the rank and
-                // cashRegister of its first i child. An element whose lookup throws is skipped
-                // without affecting the rest.
-                foreach (var elem in xmlRaw.Root.Elements("cashDrawers"))
+                // Each cashDrawers/i yields one row, built from its rank and cashRegister. An i
+                // whose lookup throws is skipped without affecting the rest.
+                foreach (var elem in xmlRaw.Root.Elements("cashDrawers").Elements("i"))
                 {
                     try
                     {
                         drawers data = new drawers();
-                        string strData = elem.Elements("i").Elements("rank").FirstOrDefault().Value.ToString();
-                        string deviceNameID = elem.Elements("i").Elements("cashRegister").FirstOrDefault().Value.ToString();
+                        string strData = elem.Elements("rank").FirstOrDefault().Value.ToString();
+                        string deviceNameID = elem.Elements("cashRegister").FirstOrDefault().Value.ToString();
                         string deviceName = GetName(deviceNameID);
                         data.name = deviceName;
                         data.rank = strData;
