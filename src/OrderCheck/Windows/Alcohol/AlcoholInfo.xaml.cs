@@ -67,8 +67,7 @@ namespace OrderCheck.Windows.Alcohol
         {
             try
             {
-                // An empty list leaves the total boxes untouched, so they keep whatever they held
-                // before.
+                // An empty list sets every total to 0.
                 if (list.Count >= 1)
                 {
                     List<VolumeList> buff = new List<VolumeList>();
@@ -160,6 +159,10 @@ namespace OrderCheck.Windows.Alcohol
                     //Всего собрано
                     TotalVolumeBox.Text = totalVolume.ToString();
 
+                }
+                else
+                {
+                    TotalCocktailsVolumeBox.Text = TotalOpenBox.Text = TotalVolumeInClosedOrderBox.Text = TotalVolumeBox.Text = "0";
                 }
             }
             catch (Exception ex)
