@@ -609,9 +609,8 @@ namespace OrderCheck.Methods.mainPageMethods
                         try
                         {
                             string created = SQLUsage.GetDataTable("SELECT Created FROM Reserves where id like '" + EscapeSql(reserveId) + "';", searchConnection);
-                            // As in the other checks below, values of 2 characters or fewer are
-                            // treated as empty and not shown.
-                            if (created.Length > 2)
+                            // As in the other checks below, an empty value is not shown.
+                            if (!string.IsNullOrEmpty(created))
                             {
                                 VM._dataContext.orderInfo += $" | {VM._dataContext.lang.created}: " + created;
                             }
@@ -624,7 +623,7 @@ namespace OrderCheck.Methods.mainPageMethods
                         try
                         {
                             string dateTime = SQLUsage.GetDataTable("SELECT DateTime FROM Reserves where id like '" + EscapeSql(reserveId) + "';", searchConnection);
-                            if (dateTime.Length > 2)
+                            if (!string.IsNullOrEmpty(dateTime))
                             {
                                 VM._dataContext.orderInfo += " | DateTime: " + dateTime;
                             }
@@ -637,7 +636,7 @@ namespace OrderCheck.Methods.mainPageMethods
                         try
                         {
                             string guestsCount = SQLUsage.GetDataTable("SELECT GuestsCount FROM Reserves where id like '" + EscapeSql(reserveId) + "';", searchConnection);
-                            if (guestsCount.Length > 2)
+                            if (!string.IsNullOrEmpty(guestsCount))
                             {
                                 VM._dataContext.orderInfo += $" | {VM._dataContext.lang.GuestsCount}: " + guestsCount;
                             }
@@ -650,7 +649,7 @@ namespace OrderCheck.Methods.mainPageMethods
                         try
                         {
                             string comment = SQLUsage.GetDataTable("SELECT Comment FROM Reserves where id like '" + EscapeSql(reserveId) + "';", searchConnection);
-                            if (comment.Length > 2)
+                            if (!string.IsNullOrEmpty(comment))
                             {
                                 VM._dataContext.orderInfo += $" | {VM._dataContext.lang.comment}: " + comment;
                             }
@@ -663,7 +662,7 @@ namespace OrderCheck.Methods.mainPageMethods
                         try
                         {
                             string banquet = SQLUsage.GetDataTable("SELECT IsBanquet FROM Reserves where id like '" + EscapeSql(reserveId) + "';", searchConnection);
-                            if (banquet.Length > 2)
+                            if (!string.IsNullOrEmpty(banquet))
                             {
                                 VM._dataContext.orderInfo += $" | {VM._dataContext.lang.isBanquet}: " + banquet;
                             }
@@ -676,7 +675,7 @@ namespace OrderCheck.Methods.mainPageMethods
                         try
                         {
                             string phone = SQLUsage.GetDataTable("SELECT Phone FROM Reserves where id like '" + EscapeSql(reserveId) + "';", searchConnection);
-                            if (phone.Length > 2)
+                            if (!string.IsNullOrEmpty(phone))
                             {
                                 VM._dataContext.orderInfo += $" | {VM._dataContext.lang.phone}: " + phone;
                             }
@@ -689,7 +688,7 @@ namespace OrderCheck.Methods.mainPageMethods
                         try
                         {
                             string email = SQLUsage.GetDataTable("SELECT Email FROM Reserves where id like '" + EscapeSql(reserveId) + "';", searchConnection);
-                            if (email.Length > 2)
+                            if (!string.IsNullOrEmpty(email))
                             {
                                 VM._dataContext.orderInfo += " | Email: " + email;
                             }
