@@ -46,9 +46,8 @@ namespace OrderCheck.Windows.diagnostic
                                         // Every sessionId tag is rewritten, including those inside
                                         // payments, and quotes are doubled for the SQL literal.
                                         string resultXmlString = ReplaceSessionId(item.xml, x).Replace("'", "''");
-                                        // Matching the id with LIKE '%...%' updates any row whose
-                                        // id contains this one as a substring.
-                                        string res = SQLUsage.RunRawAndReturn("UPDATE FrontEntities SET xml = '" + resultXmlString + "' WHERE id LIKE '%" + EscapeSql(item.id) + "%';", MainWindow.SQLConnectionClass);
+                                        // The id is matched exactly, so only this order's row is updated.
+                                        string res = SQLUsage.RunRawAndReturn("UPDATE FrontEntities SET xml = '" + resultXmlString + "' WHERE id = '" + EscapeSql(item.id) + "';", MainWindow.SQLConnectionClass);
                                         if (res != null)
                                         {
                                             logs.Write("fixCafeSession, fixed " + item.id + " sessionId = " + x, "");
