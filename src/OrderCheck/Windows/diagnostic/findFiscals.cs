@@ -162,10 +162,9 @@ namespace OrderCheck.Windows.diagnostic
                                 returnable = item.id;
                                 i++;
                             }
-                            // The '>deleted>true' pattern has no wildcards, so this NOT LIKE
-                            // excludes only a value equal to that exact text.
+                            // A deleted point of sale (xml holding <deleted>true) is excluded.
                             string checkPoint = SQLUsage.getText(
-                                "SELECT * FROM Entities WHERE xml LIKE '%" + fixCafeSession.EscapeSql(cashRegister) + "%' AND type = 'Resto.CashServer.Data.PointOfSale' AND xml NOT LIKE '>deleted>true' AND xml LIKE '%<isDefault>true%'",
+                                "SELECT * FROM Entities WHERE xml LIKE '%" + fixCafeSession.EscapeSql(cashRegister) + "%' AND type = 'Resto.CashServer.Data.PointOfSale' AND xml NOT LIKE '%<deleted>true%' AND xml LIKE '%<isDefault>true%'",
                                 MainWindow.SQLConnectionClass);
                             if (!string.IsNullOrEmpty(checkPoint))
                             {
