@@ -13,8 +13,8 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts
         /// <summary>
         /// Gives each active order that shares an item id with an earlier order a fresh id,
         /// deleting any kitchen orders that mention the shared id. Everything runs in one
-        /// transaction. On error it rolls back, logs, and still returns the count reached so far,
-        /// even though none of those changes were kept.
+        /// transaction. On error it rolls back, logs, and returns 0, since none of the changes
+        /// were kept.
         /// </summary>
         public static int FixDuplicateOrderItems(IDbConnection connection)
         {
@@ -160,6 +160,7 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts
                 {
                     transaction.Rollback();
                     logs.Write($"FixDuplicateOrderItems error: {ex.Message}");
+                    fixedCount = 0;
                 }
             }
 
