@@ -190,11 +190,9 @@ namespace OrderCheck.Windows.Devices.restoreConfig
                     if (File.Exists(dialog.FileName))
                     {
                         // Backs up an existing file before it is overwritten, named as the full
-                        // path plus "_" and a 12-hour timestamp, e.g.
-                        // "config.xml_031502250320245.bak"-style. Two saves in the same second, or
-                        // at the same clock time AM and PM on one day, give the same name, and
-                        // File.Copy then throws because it never overwrites.
-                        File.Copy(dialog.FileName, dialog.FileName + "_" + DateTime.Now.ToString("hhmmssddMMyyyy.bak"));
+                        // path plus "_" and a 24-hour timestamp with milliseconds, e.g.
+                        // "config.xml_15150225025032024.bak" for 15:15:02.250 on 25.03.2024.
+                        File.Copy(dialog.FileName, dialog.FileName + "_" + DateTime.Now.ToString("HHmmssfffddMMyyyy.bak"));
                     }
 
 
