@@ -112,7 +112,7 @@ namespace OrderCheck.Windows.diagnostic
                 {
                     
                 }
-                string cisEscapStr = Uri.EscapeUriString(cis).ToString();
+                string cisEscapStr = Uri.EscapeDataString(cis).ToString();
 
                 string url = "http://" + data.url + ":" + data.port + "/api/v1/cis/outCheck?cis=" + cisEscapStr;
                 string userNPass = data.login + ":" + data.password;
