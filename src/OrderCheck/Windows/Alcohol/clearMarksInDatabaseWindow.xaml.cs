@@ -268,7 +268,7 @@ namespace OrderCheck.Windows.Alcohol
                                 // Each row comes back as "AlcCode;Capacity" joined by ';', which
                                 // is why it is split below. Index 1 assumes both columns are
                                 // present.
-                                var marksInFront = SQLUsage.GetDataTables("SELECT AlcCode, Capacity FROM EgaisProductsInfo WHERE Capacity NOT NULL;", frontDatabase, type);
+                                var marksInFront = SQLUsage.GetDataTables("SELECT AlcCode, Capacity FROM EgaisProductsInfo WHERE Capacity IS NOT NULL;", frontDatabase, type);
                                 var itemsAsMarks = new List<marksInfoSizes>();
                                 if (marksInFront != null && marksInFront.Count() > 0)
                                 {
