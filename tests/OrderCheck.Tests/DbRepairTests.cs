@@ -89,6 +89,25 @@ namespace OrderCheck.Tests
         }
 
         [Fact]
+        public void AnOlderBanquetTransferThatFailsPartwayLeavesTheCurrentCopyAsItWas()
+        {
+            using (var backup = new TestDb())
+            using (var current = new TestDb())
+            {
+                backup.Run("CREATE TABLE Reserves (Id TEXT, OrderId TEXT, Number INTEGER); CREATE TABLE ReservesTables (ReserveId TEXT, TableId TEXT, Seat TEXT);");
+                current.Run("CREATE TABLE Reserves (Id TEXT, OrderId TEXT, Number INTEGER); CREATE TABLE ReservesTables (ReserveId TEXT, TableId TEXT);");
+                backup.Run("INSERT INTO Reserves VALUES ('r1', 'o1', 5); INSERT INTO ReservesTables VALUES ('r1', 't1', 's')");
+                backup.Run("INSERT INTO FrontEntities VALUES ('o1', @p0, '<r><reserveId>r1</reserveId></r>')", Order);
+                current.Run("INSERT INTO Reserves VALUES ('r1', 'o1', 4); INSERT INTO ReservesTables VALUES ('r1', 't1')");
+
+                Assert.ThrowsAny<System.Exception>(() => fixReservesV2.start(current.DbPath, backup.DbPath));
+                var connection = current.Open();
+                Assert.Equal("4", SQLUsage.RunAndReturn("SELECT Number FROM Reserves", connection));
+                Assert.Equal(new[] { "r1;t1" }, SQLUsage.GetDataTables("SELECT * FROM ReservesTables", connection));
+            }
+        }
+
+        [Fact]
         public void SyncBringsMissingRowsAndReplacesHeldOnesOnlyWhenAsked()
         {
             using (var first = new TestDb())

@@ -14,6 +14,9 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
     /// </summary>
     class fixReservesV2
     {
+        // The new copy's transaction, which every delete and insert there joins.
+        private static IDbTransaction transaction;
+
         public static void start(string NewDB, string OldDB)
         {
             if (string.IsNullOrEmpty(NewDB) || !File.Exists(NewDB) || string.IsNullOrEmpty(OldDB) || !File.Exists(OldDB))
@@ -39,6 +42,7 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                 string newVal = GetScalarString(newCon, cafeQuery);
 
                 if (oldVal != newVal) { logs.Write("CafeSetup не совпадает. Перенос отменен.", ""); return; }
+                transaction = newCon.BeginTransaction();
 
                 using (IDbCommand selectCmd = oldCon.CreateCommand())
                 {
@@ -99,16 +103,19 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
                     }
                 }
 
+                transaction.Commit();
                 logs.Write("Процесс переноса завершен.", "");
             }
             catch (Exception ex)
             {
-                // Errors are only logged and not rethrown, so rows already moved stay in the new
-                // copy.
+                // Every move is rolled back together, and the error is passed on to the caller.
+                transaction?.Rollback();
                 logs.Write("Критическая ошибка: " + ex.Message, "");
+                throw;
             }
             finally
             {
+                transaction = null;
                 if (oldCon.State == ConnectionState.Open) oldCon.Close();
                 if (newCon.State == ConnectionState.Open) newCon.Close();
             }
@@ -136,6 +143,7 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
             List<string> values = new List<string>();
             // The command is not disposed here.
             IDbCommand cmd = connection.CreateCommand();
+            cmd.Transaction = transaction;
 
             for (int i = 0; i < reader.FieldCount; i++)
             {
@@ -155,6 +163,7 @@ namespace OrderCheck.Windows.diagnostic.dbFixScripts.frontToolsMethods
         {
             using (IDbCommand cmd = connection.CreateCommand())
             {
+                cmd.Transaction = transaction;
                 cmd.CommandText = $"DELETE FROM [{tableName}] WHERE [{colName}] = @id";
                 AddParam(cmd, "@id", id);
                 cmd.ExecuteNonQuery();
