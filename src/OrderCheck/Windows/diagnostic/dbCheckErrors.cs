@@ -342,6 +342,29 @@ namespace OrderCheck.Windows.diagnostic
                     process.WaitForExit();
                     logs.Write("SQLite recovery process completed.", "");
                     logs.Write($"Output: {output}", "");
+                    if (process.ExitCode != 0) return;
+
+                    // The recovered SQL is loaded into a new file, which then takes the database's
+                    // place; the database is kept beside it as a .bak.
+                    string recovered = System.IO.Path.Combine(GetTempDirectory(), "recovered.db");
+                    File.Delete(recovered);
+                    using (Process apply = new Process())
+                    {
+                        apply.StartInfo.FileName = sqlitePath;
+                        apply.StartInfo.Arguments = $"\"{recovered}\"";
+                        apply.StartInfo.UseShellExecute = false;
+                        apply.StartInfo.RedirectStandardInput = true;
+                        apply.StartInfo.CreateNoWindow = true;
+                        apply.Start();
+                        apply.StandardInput.Write(output);
+                        apply.StandardInput.Close();
+                        apply.WaitForExit();
+                        if (apply.ExitCode != 0) return;
+                    }
+                    MainWindow.SQLConnectionClass.dbConnection?.Close();
+                    File.Copy(dbPath, dbPath + DateTime.Now.ToString("_ddMMyyHHmmss") + ".bak", true);
+                    File.Copy(recovered, dbPath, true);
+                    MainWindow.SQLConnectionClass = Methods.mainPageMethods.helpers.CheckConnection(dbPath);
                 }
                 catch (Exception ex)
                 {
